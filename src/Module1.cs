@@ -1,0 +1,924 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Runtime.ConstrainedExecution;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Threading;
+using FennoRia.WME.Debugger;
+using wme_console;
+
+internal partial class Module1 {
+    [FixedAddressValueType]
+    internal static int unloadStarted;
+    [FixedAddressValueType]
+    internal static b.Progress.State initState;
+    [FixedAddressValueType]
+    internal static bool initialized;
+    [FixedAddressValueType]
+    internal static b.Progress.State vtableState;
+    [FixedAddressValueType]
+    internal static int moduleLoaded;
+    [FixedAddressValueType]
+    internal static b.Progress.State domainState;
+    [FixedAddressValueType]
+    internal static b.Progress.State processState;
+    [FixedAddressValueType]
+    internal static uint __exit_list_size_app_domain;
+    [FixedAddressValueType]
+    internal static unsafe delegate*<void>* __onexitbegin_app_domain;
+    [FixedAddressValueType]
+    internal static unsafe delegate*<void>* __onexitend_app_domain;
+    [FixedAddressValueType]
+    internal static unsafe void* lockHandle;
+    [FixedAddressValueType]
+    internal static int lockCount;
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = false, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"_encode_pointer")]
+    [SuppressUnmanagedCodeSecurity]
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    public static extern unsafe void* _encode_pointer(void* p0);
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = false, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"_decode_pointer")]
+    [SuppressUnmanagedCodeSecurity]
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    public static extern unsafe void* _decode_pointer(void* p0);
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = false, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"_encoded_null")]
+    [SuppressUnmanagedCodeSecurity]
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    public static extern unsafe void* _encoded_null();
+    [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe void* _getFiberPtrId();
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern void _amsg_exit(int p0);
+    [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe void __security_init_cookie();
+    [DllImport(@"", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern void Sleep(uint p0);
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern void ThrowModuleLoadException(string p0, Exception p1);
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern void ThrowModuleLoadException(string p0);
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern void RaiseModuleLoadError();
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern void ThrowCleanupException(Exception p0, Exception p1);
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern void RegisterModuleUninitializer(EventHandler p0);
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern void _cexit();
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern void terminate();
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
+    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe std.x* StringConstruct(std.x* p0);
+    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe std.x* StringConstruct(std.x* p0, sbyte* p1);
+    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe std.x* StringConstruct(std.x* p0, std.x* p1);
+    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe void StringDestruct(std.x* p0);
+    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe sbyte* StringCStr(std.x* p0);
+    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe std.w* WideStringConstruct(std.w* p0);
+    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe std.w* WideStringConstruct(std.w* p0, char* p1);
+    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe void WideStringDestruct(std.w* p0);
+    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe char* WideStringCStr(std.w* p0);
+    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe std.bj* Assign(std.bj* p0, std.bj* p1);
+    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe std.bl* Assign(std.bl* p0, std.bl* p1);
+    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe sbyte* ExceptionWhat(std.exception* p0);
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern void _invalid_parameter_noinfo();
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe void* @new(uint p0);
+    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe std.exception* ExceptionConstruct(std.exception* p0, std.exception* p1);
+    [DllImport(@"", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
+    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe std.exception* ExceptionConstruct(std.exception* p0);
+    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe void ExceptionDestruct(std.exception* p0);
+    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe std.exception* ExceptionConstruct(std.exception* p0, sbyte** p1);
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe void DeleteArray(void* p0);
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe void delete(void* p0);
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe void __CxxUnregisterExceptionObject(void* p0, int p1);
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern int __CxxQueryExceptionSize();
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe int __CxxDetectRethrow(void* p0);
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe int __CxxRegisterExceptionObject(void* p0, void* p1);
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern unsafe int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
+    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern int _purecall();
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool IsInDllMain() {
+        if ((__native_dllmain_reason != uint.MaxValue)) {
+            return true;
+        }
+        else {
+            return false;
+        }
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool IsInProcessAttach() {
+        return (__native_dllmain_reason == 1);
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool IsInProcessDetach() {
+        return (__native_dllmain_reason == 0);
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool IsInVcclrit() {
+        if ((__native_vcclrit_reason != uint.MaxValue)) {
+            return true;
+        }
+        else {
+            return false;
+        }
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool IsSafeForManagedCode() {
+        if ((__native_dllmain_reason == uint.MaxValue)) {
+            return true;
+        }
+        if ((__native_vcclrit_reason != uint.MaxValue)) {
+            return true;
+        }
+        return ((__native_dllmain_reason != 1) && (__native_dllmain_reason != 0));
+    }
+    internal static unsafe int KeepAliveCallback(void* cookie) {
+        GC.KeepAlive(2147483647);
+        return 0;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool NeedsInitialization() {
+        return ((jt() && !ei) || (ju() && !ek && (int)__native_startup_state == 0));
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool IsInitializationDone() {
+        return ej;
+    }
+    internal static void ResetModuleLoaded() {
+        moduleLoaded = 0;
+    }
+    internal static void ResetUnloadStarted() {
+        unloadStarted = 0;
+    }
+    internal static void ResetInitialized() {
+        initialized = false;
+    }
+    internal static void ResetDomainState() {
+        domainState = 0;
+    }
+    internal static void ResetVtableState() {
+        vtableState = 0;
+    }
+    internal static void ResetProcessState() {
+        processState = 0;
+    }
+    internal static void ResetInitState() {
+        initState = 0;
+    }
+    internal static unsafe void InitializeDefaultDomain(b.LanguageSupport* r) {
+        HandleSetText((e*)r, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        jx();
+    }
+    [DebuggerStepThrough()]
+    internal static unsafe void RegisterUnloadEvents(b.LanguageSupport* r) {
+        HandleSetText((e*)r, "The C++ module failed to load during registration for the unload events.\n");
+        RegisterModuleUninitializer(new EventHandler(DomainUnload));
+    }
+    internal static void RunAppExitCallback() {
+        _app_exit_callback();
+    }
+    internal static unsafe int ExitCallback(void* cookie) {
+        _exit_callback();
+        ei = false;
+        if (et) {
+            _cexit();
+            __native_startup_state = 0;
+            et = false;
+        }
+        ek = false;
+        return 0;
+    }
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    [PrePrepareMethod()]
+    internal static void DomainUnload(object source, EventArgs arguments) {
+        if ((moduleLoaded != 0)) {
+            if ((Interlocked.Exchange(ref unloadStarted, 1) == 0)) {
+                var isLastReference = (Interlocked.Decrement(ref el) == 0);
+                _app_exit_callback();
+                if (isLastReference) {
+                    ko();
+                }
+            }
+        }
+    }
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    [DebuggerStepThrough()]
+    internal static unsafe void Cleanup(b.LanguageSupport* r, Exception innerException) {
+        try {
+            var isLastReference = (Interlocked.Decrement(ref el) == 0);
+            RunAppExitCallback();
+            if (isLastReference) {
+                ko();
+            }
+        }
+        catch (Exception nestedException) {
+            ThrowCleanupException(innerException, nestedException);
+        }
+        catch {
+            ThrowCleanupException(innerException, null);
+        }
+    }
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    [DebuggerStepThrough()]
+    internal static unsafe void Initialize(b.LanguageSupport* r) {
+        var counted = false;
+        RuntimeHelpers.PrepareConstrainedRegions();
+        try {
+            HandleSetText((e*)r, "The C++ module failed to load.\n");
+            {
+                RuntimeHelpers.PrepareConstrainedRegions();
+                try {
+                }
+                finally {
+                    Interlocked.Increment(ref el);
+                    counted = true;
+                }
+            }
+            kl(r);
+        }
+        catch (Exception exception) {
+            if (counted) {
+                Cleanup(r, exception);
+            }
+            ThrowModuleLoadException(HandleGetText((e*)r), exception);
+        }
+        catch {
+            if (counted) {
+                Cleanup(r, null);
+            }
+            ThrowModuleLoadException(HandleGetText((e*)r), (Exception)null);
+        }
+    }
+    internal static unsafe b.LanguageSupport* LanguageSupportConstruct(b.LanguageSupport* r) {
+        HandleAllocate((e*)r);
+        return r;
+    }
+    internal static unsafe void LanguageSupportDestruct(b.LanguageSupport* r) {
+        HandleFree((e*)r);
+    }
+    [DebuggerStepThrough()]
+    internal static unsafe e* HandleAllocate(e* r) {
+        *((int*)r) = (int)(IntPtr)GCHandle.Alloc(null);
+        return r;
+    }
+    [DebuggerStepThrough()]
+    internal static unsafe void HandleFree(e* r) {
+        ((GCHandle)new IntPtr(*((int*)r))).Free();
+        *((int*)r) = 0;
+    }
+    [DebuggerStepThrough()]
+    internal static unsafe e* HandleSetText(e* r, string t) {
+        var handle = (GCHandle)new IntPtr(*((int*)r));
+        handle.Target = t;
+        return r;
+    }
+    internal static unsafe string HandleGetText(e* r) {
+        return ((string)((GCHandle)new IntPtr(*((int*)r))).Target);
+    }
+    [DebuggerStepThrough()]
+    internal static unsafe ValueType GetLockHandle() {
+        if ((lockHandle != null)) {
+            return (ValueType)GCHandle.FromIntPtr(new IntPtr(lockHandle));
+        }
+        return null;
+    }
+    [DebuggerStepThrough()]
+    internal static unsafe void SetLockObject(object value) {
+        lockHandle = null;
+        lb(value);
+    }
+    [DebuggerStepThrough()]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool LockExists() {
+        if ((lc() != null)) {
+            return true;
+        }
+        return false;
+    }
+    [DebuggerStepThrough()]
+    internal static unsafe void AddLockReference() {
+        if ((LockExists() == false)) {
+            var lockObject = new object();
+            lockHandle = null;
+            lb(lockObject);
+            lockCount = 0;
+        }
+        lockCount = (lockCount + 1);
+    }
+    [DebuggerStepThrough()]
+    internal static void RemoveLockReference() {
+        lockCount = (lockCount - 1);
+        if ((lockCount == 0)) {
+            ld();
+        }
+    }
+    [DebuggerStepThrough()]
+    internal static void EnterLock() {
+        Monitor.Enter(lc());
+    }
+    [DebuggerStepThrough()]
+    internal static void ExitLock() {
+        Monitor.Exit(lc());
+    }
+    [DebuggerStepThrough()]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool TryEnterLock() {
+        var entered = false;
+        if ((LockExists() != false)) {
+            Monitor.Enter(lc());
+            entered = true;
+        }
+        return entered;
+    }
+    [DebuggerStepThrough()]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool TryExitLock() {
+        var exited = false;
+        if ((LockExists() != false)) {
+            Monitor.Exit(lc());
+            exited = true;
+        }
+        return exited;
+    }
+    [DebuggerStepThrough()]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool InitializeLock() {
+        AddLockReference();
+        return LockExists();
+    }
+    [DebuggerStepThrough()]
+    internal static void ReleaseLock() {
+        lockCount = (lockCount - 1);
+        if ((lockCount == 0)) {
+            ld();
+        }
+    }
+    [DebuggerStepThrough()]
+    internal static unsafe int _initatexit_m() {
+        var result = 0;
+        if (InitializeLock()) {
+            var memory = Marshal.AllocHGlobal(128).ToPointer();
+            ey = (delegate*<void>*)_encode_pointer(memory);
+            ez = ey;
+            ex = 32;
+            result = 1;
+        }
+        return result;
+    }
+    [DebuggerStepThrough()]
+    internal static unsafe int _initatexit_app_domain() {
+        if (InitializeLock()) {
+            var memory = Marshal.AllocHGlobal(128).ToPointer();
+            __onexitbegin_app_domain = (delegate*<void>*)_encode_pointer(memory);
+            __onexitend_app_domain = __onexitbegin_app_domain;
+            __exit_list_size_app_domain = 32;
+        }
+        return 1;
+    }
+    [DebuggerStepThrough()]
+    internal static ModuleHandle GetThisModuleHandle() {
+        return (typeof(b.ThisModule)).Module.ModuleHandle;
+    }
+    [DebuggerStepThrough()]
+    internal static unsafe delegate*<void*> ResolveFunctionPointer(delegate*<void*> methodToken) {
+        return (delegate*<void*>)GetThisModuleHandle().ResolveMethodHandle((int)methodToken).GetFunctionPointer().ToPointer();
+    }
+    internal static unsafe std._Iterator_base* IteratorBaseConstruct(std._Iterator_base* r) {
+        *((int*)r) = 0;
+        return r;
+    }
+    internal static unsafe void* @new(uint size, void* _Where) {
+        return _Where;
+    }
+    internal static unsafe void delete(void* r, void* s) {
+    }
+    internal static unsafe sbyte* LogicErrorWhat(std.logic_error* r) {
+        return StringCStr((std.x*)((nint)r + 12));
+    }
+    internal static unsafe sbyte* RuntimeErrorWhat(std.runtime_error* r) {
+        return StringCStr((std.x*)((nint)r + 12));
+    }
+    internal static unsafe void* VectorDeletingDestructor(std.v* r, uint s) {
+        VectorTidy(r);
+        if (((s & 1) != 0)) {
+            delete((void*)r);
+        }
+        return (void*)r;
+    }
+    internal static unsafe std.v* VectorConstruct(std.v* r) {
+        *(int*)((nint)r + 4) = 0;
+        *(int*)((nint)r + 8) = 0;
+        *(int*)((nint)r + 12) = 0;
+        return r;
+    }
+    internal static unsafe void VectorDestruct(std.v* r) {
+        VectorTidy(r);
+    }
+    internal static unsafe std.ab* VectorBegin(std.v* r, std.ab* s) {
+        var first = (bg*)*(int*)((nint)r + 4);
+        *((int*)s) = 0;
+        if (!(((nuint)first <= (uint)*(int*)((nint)r + 8)))) {
+            _invalid_parameter_noinfo();
+        }
+        *((int*)s) = (int)r;
+        *(int*)((nint)s + 4) = (int)first;
+        return s;
+    }
+    internal static unsafe std.ab* VectorEnd(std.v* r, std.ab* s) {
+        var last = (bg*)*(int*)((nint)r + 8);
+        *((int*)s) = 0;
+        if (!(((uint)*(int*)((nint)r + 4) <= (nuint)last))) {
+            _invalid_parameter_noinfo();
+        }
+        *((int*)s) = (int)r;
+        *(int*)((nint)s + 4) = (int)last;
+        return s;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool IteratorNotEqual(std.bh* r, std.bh* _Right) {
+        var container = (uint)(*((int*)r));
+        if ((container == 0 || ((int)container != (*((int*)_Right))))) {
+            _invalid_parameter_noinfo();
+        }
+        return (*(int*)((nint)r + 4) != *(int*)((nint)_Right + 4));
+    }
+    internal static unsafe bg* HandleConstruct(bg* r, nint t) {
+        *((int*)r) = (int)(IntPtr)GCHandle.Alloc((object)t);
+        return r;
+    }
+    [SpecialName()]
+    internal static unsafe bg* HandleCopyConstruct(bg* s, bg* r) {
+        *((int*)s) = (int)(IntPtr)GCHandle.Alloc(((GCHandle)new IntPtr(*((int*)r))).Target);
+        return s;
+    }
+    [DebuggerStepThrough()]
+    internal static unsafe void HandleDestruct(bg* r) {
+        ((GCHandle)new IntPtr(*((int*)r))).Free();
+        *((int*)r) = 0;
+    }
+    internal static unsafe nint HandleGetValue(bg* r) {
+        return ((nint)((GCHandle)new IntPtr(*((int*)r))).Target);
+    }
+    internal static unsafe uint VectorCapacity(std.v* r) {
+        var first = (uint)(*(int*)((nint)r + 4));
+        int capacity;
+        if (first == 0) {
+            capacity = 0;
+        }
+        else {
+            capacity = ((*(int*)((nint)r + 12) - (int)first) >> 2);
+        }
+        return (uint)capacity;
+    }
+    internal static unsafe uint VectorSize(std.v* r) {
+        var first = (uint)(*(int*)((nint)r + 4));
+        int size;
+        if (first == 0) {
+            size = 0;
+        }
+        else {
+            size = ((*(int*)((nint)r + 8) - (int)first) >> 2);
+        }
+        return (uint)size;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool VectorAllocate(std.v* r, uint _Capacity) {
+        *(int*)((nint)r + 4) = 0;
+        *(int*)((nint)r + 8) = 0;
+        *(int*)((nint)r + 12) = 0;
+        if ((_Capacity == 0)) {
+            return false;
+        }
+        if ((1073741823 < _Capacity)) {
+            nl();
+        }
+        var storage = nn((std.bn*)r, _Capacity);
+        *(int*)((nint)r + 4) = (int)storage;
+        *(int*)((nint)r + 8) = (int)storage;
+        *(int*)((nint)r + 12) = (int)((int)_Capacity * 4 + (nint)storage);
+        return true;
+    }
+    internal static unsafe void VectorTidy(std.v* r) {
+        var first = *(int*)((nint)r + 4);
+        if ((first != 0)) {
+            var last = (bg*)*(int*)((nint)r + 8);
+            var current = (bg*)first;
+            if ((((nint)current) != ((nint)last))) {
+                do {
+                    {
+                        ((GCHandle)new IntPtr(*((int*)current))).Free();
+                        *((int*)current) = 0;
+                        current = (bg*)((nint)current + 4);
+                    }
+                }
+                while ((((nint)current) != ((nint)last)));
+            }
+            delete((void*)*(int*)((nint)r + 4));
+        }
+        *(int*)((nint)r + 4) = 0;
+        *(int*)((nint)r + 8) = 0;
+        *(int*)((nint)r + 12) = 0;
+    }
+    internal static unsafe std.bt* AllocatorWrap(std.bt* r, std.bn* _Al) {
+        return r;
+    }
+    internal static unsafe std.bn* AllocatorConstruct(std.bn* r) {
+        return r;
+    }
+    [SpecialName()]
+    internal static unsafe std.bn* AllocatorConstruct(std.bn* r, std.bn* s) {
+        return r;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool IteratorEqual(std.bh* r, std.bh* _Right) {
+        var container = (uint)(*((int*)r));
+        if ((container == 0 || ((int)container != (*((int*)_Right))))) {
+            _invalid_parameter_noinfo();
+        }
+        return (*(int*)((nint)r + 4) == *(int*)((nint)_Right + 4));
+    }
+    internal static unsafe std.ab* IteratorConstruct(std.ab* r, bg* _Ptr, std._Container_base* _Pvector) {
+        *((int*)r) = 0;
+        if (((_Pvector == null) || ((uint)*(int*)((nint)_Pvector + 4) > (nuint)_Ptr) || !((nuint)_Ptr <= (uint)*(int*)((nint)_Pvector + 8)))) {
+            _invalid_parameter_noinfo();
+        }
+        *((int*)r) = (int)_Pvector;
+        *(int*)((nint)r + 4) = (int)_Ptr;
+        return r;
+    }
+    internal static unsafe uint VectorMaxSize(std.v* r) {
+        return 1073741823;
+    }
+    internal static unsafe void VectorDestroy(std.v* r, bg* _First, bg* _Last) {
+        var current = _First;
+        if ((((nint)current) != ((nint)_Last))) {
+            do {
+                {
+                    ((GCHandle)new IntPtr(*((int*)current))).Free();
+                    *((int*)current) = 0;
+                    current = (bg*)((nint)current + 4);
+                }
+            }
+            while ((((nint)current) != ((nint)_Last)));
+        }
+    }
+    internal static unsafe void AllocatorDeallocate(std.bn* r, bg* _Ptr, uint count) {
+        delete((void*)_Ptr);
+    }
+    internal static unsafe std.bh* ConstIteratorConstruct(std.bh* r, bg* _Ptr, std._Container_base* _Pvector) {
+        *((int*)r) = 0;
+        if (((_Pvector == null) || ((uint)*(int*)((nint)_Pvector + 4) > (nuint)_Ptr) || !((nuint)_Ptr <= (uint)*(int*)((nint)_Pvector + 8)))) {
+            _invalid_parameter_noinfo();
+        }
+        *((int*)r) = (int)_Pvector;
+        *(int*)((nint)r + 4) = (int)_Ptr;
+        return r;
+    }
+    internal static unsafe int IteratorDifference(std.ab* r, std.bh* _Right) {
+        var container = (uint)(*((int*)r));
+        if ((container == 0 || ((int)container != (*((int*)_Right))))) {
+            _invalid_parameter_noinfo();
+        }
+        return (*(int*)((nint)r + 4) - *(int*)((nint)_Right + 4) >> 2);
+    }
+    internal static unsafe std.bv* PointerConstruct(std.bv* r) {
+        *((int*)r) = 0;
+        return r;
+    }
+    internal static unsafe uint AllocatorMaxSize(std.bn* r) {
+        return 1073741823;
+    }
+    internal static unsafe int ConstIteratorDifference(std.bh* r, std.bh* _Right) {
+        var container = (uint)(*((int*)r));
+        if ((container == 0 || ((int)container != (*((int*)_Right))))) {
+            _invalid_parameter_noinfo();
+        }
+        return (*(int*)((nint)r + 4) - *(int*)((nint)_Right + 4) >> 2);
+    }
+    internal static unsafe void DestroyRange(bg* _First, bg* _Last, std.bn* _Al) {
+        var current = _First;
+        if ((((nint)current) != ((nint)_Last))) {
+            do {
+                {
+                    ((GCHandle)new IntPtr(*((int*)current))).Free();
+                    *((int*)current) = 0;
+                    current = (bg*)((nint)current + 4);
+                }
+            }
+            while ((((nint)current) != ((nint)_Last)));
+        }
+    }
+    internal static unsafe void FillRange(bg* _First, bg* _Last, bg* _Val) {
+        Fill(_First, _Last, _Val);
+    }
+    internal static unsafe bg* CheckedBase(bg** _It) {
+        return *_It;
+    }
+    internal static unsafe std.random_access_iterator_tag* IteratorCategory(std.random_access_iterator_tag* r, bg** s, bg** t) {
+        return r;
+    }
+    internal static unsafe std._Nonscalar_ptr_iterator_tag PointerCategory(bg** r, bg** s) {
+        return default(std._Nonscalar_ptr_iterator_tag);
+    }
+    internal static unsafe void DestroyRange(bg* _First, bg* _Last, std.bn* _Al, std._Nonscalar_ptr_iterator_tag tag) {
+        if (!((((nint)_First) == ((nint)_Last)))) {
+            do {
+                {
+                    ((GCHandle)new IntPtr(*((int*)_First))).Free();
+                    *((int*)_First) = 0;
+                    _First = (bg*)((nint)_First + 4);
+                }
+            }
+            while ((((nint)_First) != ((nint)_Last)));
+        }
+    }
+    internal static unsafe void Fill(bg* _First, bg* _Last, bg* _Val) {
+        if (!((((nint)_First) == ((nint)_Last)))) {
+            do {
+                {
+                    var value = (nint)((GCHandle)new IntPtr(*((int*)_Val))).Target;
+                    var target = (GCHandle)new IntPtr(*((int*)_First));
+                    target.Target = value;
+                    _First = (bg*)((nint)_First + 4);
+                }
+            }
+            while ((((nint)_First) != ((nint)_Last)));
+        }
+    }
+    internal static unsafe std._Undefined_move_tag MoveCategory(bg** r) {
+        return default(std._Undefined_move_tag);
+    }
+    internal static unsafe void AllocatorConstructElement(std.bn* r, bg* _Ptr, bg* _Val) {
+        var place = (void*)_Ptr;
+        var element = (bg*)_Ptr;
+        var constructed = false;
+        try {
+            if ((_Ptr != null)) {
+                *((int*)_Ptr) = (int)(IntPtr)GCHandle.Alloc(((GCHandle)new IntPtr(*((int*)_Val))).Target);
+            }
+            constructed = true;
+        }
+        finally {
+            if ((constructed == false)) {
+                delete((void*)element, place);
+            }
+        }
+    }
+    internal static unsafe void AllocatorDestroyElement(std.bn* r, bg* _Ptr) {
+        ((GCHandle)new IntPtr(*((int*)_Ptr))).Free();
+        *((int*)_Ptr) = 0;
+    }
+    internal static unsafe bg* HandleAssign(bg* s, bg* r) {
+        var value = (nint)((GCHandle)new IntPtr(*((int*)r))).Target;
+        var target = (GCHandle)new IntPtr(*((int*)s));
+        target.Target = value;
+        return s;
+    }
+    internal static unsafe bg* CheckedBase(bg** _It, std._Unchanged_checked_iterator_base_type_tag tag) {
+        return *_It;
+    }
+    internal static unsafe bg* CopyRange(bg* _First, bg* _Last, bg* _Dest, std.forward_iterator_tag iteratorTag, std._Nonscalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag) {
+        if (!((((nint)_First) == ((nint)_Last)))) {
+            do {
+                {
+                    var value = (nint)((GCHandle)new IntPtr(*((int*)_First))).Target;
+                    var target = (GCHandle)new IntPtr(*((int*)_Dest));
+                    target.Target = value;
+                    _Dest = (bg*)((nint)_Dest + 4);
+                    _First = (bg*)((nint)_First + 4);
+                }
+            }
+            while ((((nint)_First) != ((nint)_Last)));
+        }
+        return _Dest;
+    }
+    internal static unsafe void ConstructElement(bg* _Ptr, bg* _Val) {
+        var place = (void*)_Ptr;
+        var element = (bg*)_Ptr;
+        var constructed = false;
+        try {
+            if ((_Ptr != null)) {
+                *((int*)_Ptr) = (int)(IntPtr)GCHandle.Alloc(((GCHandle)new IntPtr(*((int*)_Val))).Target);
+            }
+            constructed = true;
+        }
+        finally {
+            if ((constructed == false)) {
+                delete((void*)element, place);
+            }
+        }
+    }
+    internal static unsafe void DestroyElement(bg* _Ptr) {
+        ((GCHandle)new IntPtr(*((int*)_Ptr))).Free();
+        *((int*)_Ptr) = 0;
+    }
+    internal static unsafe void* HandleDeletingDestructor(bg* r, uint s) {
+        ((GCHandle)new IntPtr(*((int*)r))).Free();
+        *((int*)r) = 0;
+        if (((s & 1) != 0)) {
+            delete((void*)r);
+        }
+        return (void*)r;
+    }
+    internal static unsafe bg* CopyBackwardRange(bg* _First, bg* _Last, bg* _Dest, std.forward_iterator_tag iteratorTag, std._Nonscalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag) {
+        if (!((((nint)_First) == ((nint)_Last)))) {
+            do {
+                {
+                    _Last = (bg*)((nint)_Last - 4);
+                    _Dest = (bg*)((nint)_Dest - 4);
+                    var value = (nint)((GCHandle)new IntPtr(*((int*)_Last))).Target;
+                    var target = (GCHandle)new IntPtr(*((int*)_Dest));
+                    target.Target = value;
+                }
+            }
+            while ((((nint)_Last) != ((nint)_First)));
+        }
+        return _Dest;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool OnGameInit(CDebugClient* r) {
+        return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).GameInit();
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool OnGameShutdown(CDebugClient* r) {
+        return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).GameShutdown();
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool OnGameTick(CDebugClient* r) {
+        return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).GameTick();
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool OnLog(CDebugClient* r, uint ErrorCode, sbyte* Text) {
+        return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).Log((int)ErrorCode, new string(Text));
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool OnScriptInit(CDebugClient* r, IWmeDebugScript* Script) {
+        return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).ScriptInit(new WmeScript(Script));
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool OnScriptEventThreadInit(CDebugClient* r, IWmeDebugScript* Script, IWmeDebugScript* ParentScript, sbyte* EventName) {
+        return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).ScriptEventThreadInit(new WmeScript(Script), new IntPtr(ParentScript), new string(EventName));
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool OnScriptMethodThreadInit(CDebugClient* r, IWmeDebugScript* Script, IWmeDebugScript* ParentScript, sbyte* MethodName) {
+        return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).ScriptEventThreadInit(new WmeScript(Script), new IntPtr(ParentScript), new string(MethodName));
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool OnScriptShutdown(CDebugClient* r, IWmeDebugScript* Script) {
+        return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).ScriptShutdown(new IntPtr(Script));
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool OnScriptChangeLine(CDebugClient* r, IWmeDebugScript* Script, int Line) {
+        return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).ScriptChangeLine(new IntPtr(Script), Line);
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool OnScriptChangeScope(CDebugClient* r, IWmeDebugScript* Script, uint ScopeID) {
+        return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).ScriptChangeScope(new IntPtr(Script), (int)ScopeID);
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool OnScriptShutdownScope(CDebugClient* r, IWmeDebugScript* Script, uint ScopeID) {
+        return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).ScriptShutdownScope(new IntPtr(Script), (int)ScopeID);
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool OnVariableInit(CDebugClient* r, EWmeDebuggerVariableType Type, IWmeDebugScript* Script, uint ScopeID, IWmeDebugProp* Variable, sbyte* VariableName) {
+        switch (Type) {
+            case EWmeDebuggerVariableType.Global:
+                return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).GlobalVariableInit(new WmeValue(Variable, VariableName));
+            case EWmeDebuggerVariableType.Script:
+                return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).ScriptVariableInit(new WmeValue(Variable, VariableName), new IntPtr(Script));
+            case EWmeDebuggerVariableType.Scope:
+                return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).ScopeVariableInit(new WmeValue(Variable, VariableName), new IntPtr(Script), (int)ScopeID);
+        }
+        return false;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool OnVariableChangeValue(CDebugClient* r, IWmeDebugProp* Variable, IWmeDebugProp* Value) {
+        return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).VariableChangeValue(new WmeValue(Variable), new WmeValue(Value));
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool OnScriptHitBreakpoint(CDebugClient* r, IWmeDebugScript* Script, int Line) {
+        return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).ScriptHitBreakpoint(new IntPtr(Script), Line);
+    }
+    [DebuggerStepThrough()]
+    internal static unsafe bi* ClientRootConstruct(bi* r) {
+        *((int*)r) = (int)(IntPtr)GCHandle.Alloc(null);
+        return r;
+    }
+    [DebuggerStepThrough()]
+    internal static unsafe void ClientRootDestruct(bi* r) {
+        ((GCHandle)new IntPtr(*((int*)r))).Free();
+        *((int*)r) = 0;
+    }
+    [DebuggerStepThrough()]
+    internal static unsafe bi* ClientRootAssign(bi* r, DebugClient t) {
+        var handle = (GCHandle)new IntPtr(*((int*)r));
+        handle.Target = t;
+        return r;
+    }
+    internal static unsafe DebugClient ClientRootGet(bi* r) {
+        return ((DebugClient)((GCHandle)new IntPtr(*((int*)r))).Target);
+    }
+}
