@@ -48,154 +48,154 @@ internal partial class Module1 {
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* _getFiberPtrId();
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"_amsg_exit")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void _amsg_exit(int p0);
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void __security_init_cookie();
-    [DllImport(@"", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"KERNEL32.dll", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"Sleep")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void Sleep(uint p0);
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"msvcm80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"ThrowModuleLoadException")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void ThrowModuleLoadException(string p0, Exception p1);
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"msvcm80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"ThrowModuleLoadException")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void ThrowModuleLoadException(string p0);
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"msvcm80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"RaiseModuleLoadError")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void RaiseModuleLoadError();
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"msvcm80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"ThrowCleanupException")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void ThrowCleanupException(Exception p0, Exception p1);
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"msvcm80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"RegisterModuleUninitializer")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void RegisterModuleUninitializer(EventHandler p0);
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"_cexit")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void _cexit();
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"?terminate@@YAXXZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void terminate();
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"__FrameUnwindFilter")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
-    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@XZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.x* StringConstruct(std.x* p0);
-    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@PBD@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.x* StringConstruct(std.x* p0, sbyte* p1);
-    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@ABV01@@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.x* StringConstruct(std.x* p0, std.x* p1);
-    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??1?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@XZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void StringDestruct(std.x* p0);
-    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"?c_str@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEPBDXZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* StringCStr(std.x* p0);
-    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@XZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.w* WideStringConstruct(std.w* p0);
-    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@PB_W@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.w* WideStringConstruct(std.w* p0, char* p1);
-    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??1?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@XZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void WideStringDestruct(std.w* p0);
-    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"?c_str@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBEPB_WXZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe char* WideStringCStr(std.w* p0);
-    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??4?$_String_val@DV?$allocator@D@std@@@std@@QAEAAV01@ABV01@@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.bj* Assign(std.bj* p0, std.bj* p1);
-    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??4?$_String_val@_WV?$allocator@_W@std@@@std@@QAEAAV01@ABV01@@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.bl* Assign(std.bl* p0, std.bl* p1);
-    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"?what@exception@std@@UBEPBDXZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* ExceptionWhat(std.exception* p0);
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"_invalid_parameter_noinfo")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void _invalid_parameter_noinfo();
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??2@YAPAXI@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* @new(uint p0);
-    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0exception@std@@QAE@ABV01@@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.exception* ExceptionConstruct(std.exception* p0, std.exception* p1);
-    [DllImport(@"", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"_CxxThrowException")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
-    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0exception@std@@QAE@XZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.exception* ExceptionConstruct(std.exception* p0);
-    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??1exception@std@@UAE@XZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void ExceptionDestruct(std.exception* p0);
-    [DllImport(@"", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0exception@std@@QAE@ABQBD@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.exception* ExceptionConstruct(std.exception* p0, sbyte** p1);
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??_V@YAXPAX@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void DeleteArray(void* p0);
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??3@YAXPAX@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void delete(void* p0);
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"__CxxUnregisterExceptionObject")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void __CxxUnregisterExceptionObject(void* p0, int p1);
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"__CxxQueryExceptionSize")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int __CxxQueryExceptionSize();
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"__CxxDetectRethrow")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int __CxxDetectRethrow(void* p0);
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"__CxxRegisterExceptionObject")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int __CxxRegisterExceptionObject(void* p0, void* p1);
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"__CxxExceptionFilter")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
-    [DllImport(@"", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"")]
+    [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"_purecall")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int _purecall();

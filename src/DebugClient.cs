@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using wme_console;
+
+namespace FennoRia.WME.Debugger {
+    // The debugger's picture of the game: the running scripts by their native ID and the variables,
+    // written to the console one line per event. A call about a script or variable it does not know returns false.
+    internal class DebugClient {
+        private class Script {
+            internal WmeScript Source;
+            internal string Thread;
+            internal int Line;
+            internal int Scope;
+            internal readonly List<WmeValue> Variables = new List<WmeValue>();
+            internal readonly Dictionary<int, List<WmeValue>> Scopes = new Dictionary<int, List<WmeValue>>();
+        }
+        private readonly Dictionary<IntPtr, Script> scripts = new Dictionary<IntPtr, Script>();
+        private readonly List<WmeValue> globals = new List<WmeValue>();
+        private readonly List<WmeValue> changed = new List<WmeValue>();
+
+        internal bool GameInit() {
+            Console.WriteLine("game started");
+            return true;
+        }
+        internal bool GameShutdown() {
+            scripts.Clear();
+            globals.Clear();
+            changed.Clear();
+            Console.WriteLine("game shut down");
+            return true;
+        }
+        internal bool GameTick() {
+            foreach (var variable in changed) {
+                Console.WriteLine(variable.Name + " = " + variable.Value);
+            }
+            changed.Clear();
+            return true;
+        }
+        internal bool Log(int code, string text) {
+            Console.WriteLine((code == 0) ? "log: " + text : "log: " + text + " (error " + code + ")");
+            return true;
+        }
+        internal bool ScriptInit(WmeScript script) {
+            if (!scripts.ContainsKey(script.NativeID)) {
+                scripts.Add(script.NativeID, new Script { Source = script });
+                Console.WriteLine("script started: " + script.Filename);
+            }
+            return true;
+        }
+        internal bool ScriptEventThreadInit(WmeScript script, IntPtr parent, string name) {
+            if (!scripts.ContainsKey(parent)) {
+                return false;
+            }
+            scripts[script.NativeID] = new Script { Source = script, Thread = name };
+            Console.WriteLine("thread started: " + script.Filename + " " + name);
+            return true;
+        }
+        internal bool ScriptShutdown(IntPtr id) {
+            var script = Find(id);
+            if (script == null) {
+                return false;
+            }
+            scripts.Remove(id);
+            Console.WriteLine("script finished: " + script.Source.Filename);
+            return true;
+        }
+        internal bool ScriptChangeLine(IntPtr id, int line) {
+            var script = Find(id);
+            if (script == null) {
+                return false;
+            }
+            script.Line = line;
+            return true;
+        }
+        internal bool ScriptChangeScope(IntPtr id, int scope) {
+            var script = Find(id);
+            if (script == null) {
+                return false;
+            }
+            script.Scope = scope;
+            return true;
+        }
+        internal bool ScriptShutdownScope(IntPtr id, int scope) {
+            var script = Find(id);
+            if (script == null) {
+                return false;
+            }
+            script.Scopes.Remove(scope);
+            return true;
+        }
+        internal bool GlobalVariableInit(WmeValue variable) {
+            globals.Add(variable);
+            return true;
+        }
+        internal bool ScriptVariableInit(WmeValue variable, IntPtr id) {
+            var script = Find(id);
+            if (script == null) {
+                return false;
+            }
+            script.Variables.Add(variable);
+            return true;
+        }
+        internal bool ScopeVariableInit(WmeValue variable, IntPtr id, int scope) {
+            var script = Find(id);
+            if (script == null) {
+                return false;
+            }
+            if (!script.Scopes.TryGetValue(scope, out var variables)) {
+                script.Scopes.Add(scope, variables = new List<WmeValue>());
+            }
+            variables.Add(variable);
+            return true;
+        }
+        internal bool VariableChangeValue(WmeValue variable, WmeValue value) {
+            var known = globals.Concat(scripts.Values.SelectMany(s => s.Variables.Concat(s.Scopes.Values.SelectMany(v => v))))
+                .FirstOrDefault(v => v.NativeID == variable.NativeID);
+            if (known == null) {
+                return false;
+            }
+            known.Value = value.Value;
+            if (!changed.Contains(known)) {
+                changed.Add(known);
+            }
+            return true;
+        }
+        internal bool ScriptHitBreakpoint(IntPtr id, int line) {
+            var script = Find(id);
+            if (script == null) {
+                return false;
+            }
+            Console.WriteLine("breakpoint: " + script.Source.Filename + " line " + line);
+            foreach (var running in scripts.Values) {
+                Console.WriteLine("  " + running.Source.Filename + ((running.Thread == null) ? "" : " " + running.Thread) + " line " + running.Line);
+            }
+            script.Scopes.TryGetValue(script.Scope, out var scope);
+            foreach (var variable in globals.Concat(script.Variables).Concat(scope ?? new List<WmeValue>())) {
+                Console.WriteLine("  " + variable.Name + " = " + variable.Value);
+            }
+            return true;
+        }
+        private Script Find(IntPtr id) {
+            scripts.TryGetValue(id, out var script);
+            return script;
+        }
+    }
+}
