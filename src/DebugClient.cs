@@ -57,60 +57,34 @@ namespace FennoRia.WME.Debugger {
             return true;
         }
         internal bool ScriptShutdown(IntPtr id) {
-            var script = Find(id);
-            if (script == null) {
-                return false;
-            }
-            scripts.Remove(id);
-            Console.WriteLine("script finished: " + script.Source.Filename);
-            return true;
+            return WithScript(id, script => {
+                scripts.Remove(id);
+                Console.WriteLine("script finished: " + script.Source.Filename);
+            });
         }
         internal bool ScriptChangeLine(IntPtr id, int line) {
-            var script = Find(id);
-            if (script == null) {
-                return false;
-            }
-            script.Line = line;
-            return true;
+            return WithScript(id, script => script.Line = line);
         }
         internal bool ScriptChangeScope(IntPtr id, int scope) {
-            var script = Find(id);
-            if (script == null) {
-                return false;
-            }
-            script.Scope = scope;
-            return true;
+            return WithScript(id, script => script.Scope = scope);
         }
         internal bool ScriptShutdownScope(IntPtr id, int scope) {
-            var script = Find(id);
-            if (script == null) {
-                return false;
-            }
-            script.Scopes.Remove(scope);
-            return true;
+            return WithScript(id, script => script.Scopes.Remove(scope));
         }
         internal bool GlobalVariableInit(WmeValue variable) {
             globals.Add(variable);
             return true;
         }
         internal bool ScriptVariableInit(WmeValue variable, IntPtr id) {
-            var script = Find(id);
-            if (script == null) {
-                return false;
-            }
-            script.Variables.Add(variable);
-            return true;
+            return WithScript(id, script => script.Variables.Add(variable));
         }
         internal bool ScopeVariableInit(WmeValue variable, IntPtr id, int scope) {
-            var script = Find(id);
-            if (script == null) {
-                return false;
-            }
-            if (!script.Scopes.TryGetValue(scope, out var variables)) {
-                script.Scopes.Add(scope, variables = new List<WmeValue>());
-            }
-            variables.Add(variable);
-            return true;
+            return WithScript(id, script => {
+                if (!script.Scopes.TryGetValue(scope, out var variables)) {
+                    script.Scopes.Add(scope, variables = new List<WmeValue>());
+                }
+                variables.Add(variable);
+            });
         }
         internal bool VariableChangeValue(WmeValue variable, WmeValue value) {
             var known = globals.Concat(scripts.Values.SelectMany(s => s.Variables.Concat(s.Scopes.Values.SelectMany(v => v))))
@@ -125,23 +99,24 @@ namespace FennoRia.WME.Debugger {
             return true;
         }
         internal bool ScriptHitBreakpoint(IntPtr id, int line) {
-            var script = Find(id);
-            if (script == null) {
+            return WithScript(id, script => {
+                Console.WriteLine("breakpoint: " + script.Source.Filename + " line " + line);
+                foreach (var running in scripts.Values) {
+                    Console.WriteLine("  " + running.Source.Filename + ((running.Thread == null) ? "" : " " + running.Thread) + " line " + running.Line);
+                }
+                script.Scopes.TryGetValue(script.Scope, out var scope);
+                foreach (var variable in globals.Concat(script.Variables).Concat(scope ?? new List<WmeValue>())) {
+                    Console.WriteLine("  " + variable.Name + " = " + variable.Value);
+                }
+            });
+        }
+        // Does what a call asks of a known script; false for a script that is not known.
+        private bool WithScript(IntPtr id, Action<Script> action) {
+            if (!scripts.TryGetValue(id, out var script)) {
                 return false;
             }
-            Console.WriteLine("breakpoint: " + script.Source.Filename + " line " + line);
-            foreach (var running in scripts.Values) {
-                Console.WriteLine("  " + running.Source.Filename + ((running.Thread == null) ? "" : " " + running.Thread) + " line " + running.Line);
-            }
-            script.Scopes.TryGetValue(script.Scope, out var scope);
-            foreach (var variable in globals.Concat(script.Variables).Concat(scope ?? new List<WmeValue>())) {
-                Console.WriteLine("  " + variable.Name + " = " + variable.Value);
-            }
+            action(script);
             return true;
-        }
-        private Script Find(IntPtr id) {
-            scripts.TryGetValue(id, out var script);
-            return script;
         }
     }
 }
