@@ -56,6 +56,12 @@ namespace FennoRia.WME.Debugger {
             Console.WriteLine("thread started: " + script.Filename + " " + name);
             return true;
         }
+        internal bool ScriptMethodThreadInit(WmeScript script, IntPtr parent, string name) {
+            return WithScript(parent, _ => {
+                scripts[script.NativeID] = new Script { Source = script, Thread = name };
+                Console.WriteLine("method thread started: " + script.Filename + " " + name);
+            });
+        }
         internal bool ScriptShutdown(IntPtr id) {
             return WithScript(id, script => {
                 scripts.Remove(id);

@@ -864,7 +864,7 @@ internal partial class Module1 {
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool OnScriptMethodThreadInit(CDebugClient* r, IWmeDebugScript* Script, IWmeDebugScript* ParentScript, sbyte* MethodName) {
-        return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).ScriptEventThreadInit(new WmeScript(Script), new IntPtr(ParentScript), new string(MethodName));
+        return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).ScriptMethodThreadInit(new WmeScript(Script), new IntPtr(ParentScript), new string(MethodName));
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool OnScriptShutdown(CDebugClient* r, IWmeDebugScript* Script) {

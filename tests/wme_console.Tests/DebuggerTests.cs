@@ -42,10 +42,10 @@ public unsafe class DebuggerTests {
 
     [Fact]
     public void ScriptsAndThreads() {
-        Assert.Equal("script started: a.script\nthread started: a.script Click\nthread started: a.script Take\n"
-            + "script finished: a.script\nscript finished: a.script\nevent 4 9 b.script Look: refused\nend 9: refused\n",
+        Assert.Equal("script started: a.script\nthread started: a.script Click\nmethod thread started: a.script Take\n"
+            + "script finished: a.script\nscript finished: a.script\nevent 4 9 b.script Look: refused\nmethod 5 9 b.script Open: refused\nend 9: refused\n",
             Run("script 1 a.script\nevent 2 1 a.script Click\nmethod 3 1 a.script Take\nend 2\nend 1\n"
-                + "event 4 9 b.script Look\nend 9"));
+                + "event 4 9 b.script Look\nmethod 5 9 b.script Open\nend 9"));
     }
 
     [Fact]
