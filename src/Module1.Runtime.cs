@@ -11,39 +11,39 @@ internal partial class Module1 {
     [FixedAddressValueType]
     internal static int __native_startup_state;
     [FixedAddressValueType]
-    internal static bool ei;
+    internal static bool nativeInitialized;
     [FixedAddressValueType]
-    internal static bool ej;
+    internal static bool initializationDone;
     [FixedAddressValueType]
-    internal static bool ek;
+    internal static bool processInitialized;
     [FixedAddressValueType]
-    internal static int el;
+    internal static int appDomainCount;
     [FixedAddressValueType]
-    internal static bool et;
+    internal static bool nativeInitializedByModule;
     [FixedAddressValueType]
-    internal static uint ex;
+    internal static uint __exit_list_size;
     [FixedAddressValueType]
-    internal static unsafe delegate*<void>* ey;
+    internal static unsafe delegate*<void>* __onexitbegin_m;
     [FixedAddressValueType]
-    internal static unsafe delegate*<void>* ez;
+    internal static unsafe delegate*<void>* __onexitend_m;
     // The module's global code is managed: it has no native initializers.
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool jt() {
+    internal static bool HasNativeInitializers() {
         return false;
     }
     // Its per-process part is the process exit list.
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool ju() {
+    internal static bool HasProcessInitializers() {
         return true;
     }
-    internal static void jx() {
-        if ((jt() && !ei)) {
+    internal static void InitializeNative() {
+        if ((HasNativeInitializers() && !nativeInitialized)) {
             __native_startup_state = 2;
-            ei = true;
-            et = true;
+            nativeInitialized = true;
+            nativeInitializedByModule = true;
         }
     }
-    internal static unsafe void kl(b.LanguageSupport* r) {
+    internal static unsafe void InitializeModule(b.LanguageSupport* r) {
         HandleSetText((e*)r, "The C++ module failed to load during vtable initialization.\n");
         vtableState = b.Progress.State.Started;
         vtableState = b.Progress.State.Completed;
@@ -55,9 +55,9 @@ internal partial class Module1 {
         initState = b.Progress.State.Completed;
         HandleSetText((e*)r, "The C++ module failed to load during process initialization.\n");
         processState = b.Progress.State.Started;
-        if ((ju() && !ek)) {
+        if ((HasProcessInitializers() && !processInitialized)) {
             _initatexit_m();
-            ek = true;
+            processInitialized = true;
         }
         processState = b.Progress.State.Completed;
         HandleSetText((e*)r, "The C++ module failed to load during appdomain initialization.\n");
@@ -65,32 +65,32 @@ internal partial class Module1 {
         _initatexit_app_domain();
         domainState = b.Progress.State.Completed;
         initialized = true;
-        ej = true;
+        initializationDone = true;
         RegisterUnloadEvents(r);
         moduleLoaded = 1;
     }
-    internal static unsafe void ko() {
+    internal static unsafe void UninitializeDefaultDomain() {
         ExitCallback(null);
     }
-    internal static unsafe void lb(object value) {
+    internal static unsafe void AllocateLockHandle(object value) {
         lockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
     }
-    internal static unsafe object lc() {
+    internal static unsafe object GetLockObject() {
         if ((lockHandle == null)) {
             return null;
         }
         return GCHandle.FromIntPtr(new IntPtr(lockHandle)).Target;
     }
-    internal static unsafe void ld() {
+    internal static unsafe void FreeLockHandle() {
         if ((lockHandle != null)) {
             GCHandle.FromIntPtr(new IntPtr(lockHandle)).Free();
             lockHandle = null;
         }
     }
-    internal static void nl() {
+    internal static void ThrowVectorTooLong() {
         throw new InvalidOperationException("vector<T> too long");
     }
-    internal static unsafe bg* nn(std.bn* r, uint count) {
+    internal static unsafe bg* AllocatorAllocate(std.bn* r, uint count) {
         return (bg*)@new(count * 4);
     }
     internal static unsafe void _app_exit_callback() {
@@ -102,12 +102,12 @@ internal partial class Module1 {
         __exit_list_size_app_domain = 0;
     }
     internal static unsafe void _exit_callback() {
-        if ((ex != 0)) {
-            RunExitList(ey, ez);
+        if ((__exit_list_size != 0)) {
+            RunExitList(__onexitbegin_m, __onexitend_m);
         }
-        ey = null;
-        ez = null;
-        ex = 0;
+        __onexitbegin_m = null;
+        __onexitend_m = null;
+        __exit_list_size = 0;
     }
     // Calls an exit list's functions last to first, then frees the list.
     internal static unsafe void RunExitList(void* encodedBegin, void* encodedEnd) {

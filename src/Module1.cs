@@ -241,11 +241,11 @@ internal partial class Module1 {
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool NeedsInitialization() {
-        return ((jt() && !ei) || (ju() && !ek && (int)__native_startup_state == 0));
+        return ((HasNativeInitializers() && !nativeInitialized) || (HasProcessInitializers() && !processInitialized && (int)__native_startup_state == 0));
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsInitializationDone() {
-        return ej;
+        return initializationDone;
     }
     internal static void ResetModuleLoaded() {
         moduleLoaded = 0;
@@ -270,7 +270,7 @@ internal partial class Module1 {
     }
     internal static unsafe void InitializeDefaultDomain(b.LanguageSupport* r) {
         HandleSetText((e*)r, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        jx();
+        InitializeNative();
     }
     [DebuggerStepThrough()]
     internal static unsafe void RegisterUnloadEvents(b.LanguageSupport* r) {
@@ -282,13 +282,13 @@ internal partial class Module1 {
     }
     internal static unsafe int ExitCallback(void* cookie) {
         _exit_callback();
-        ei = false;
-        if (et) {
+        nativeInitialized = false;
+        if (nativeInitializedByModule) {
             _cexit();
             __native_startup_state = 0;
-            et = false;
+            nativeInitializedByModule = false;
         }
-        ek = false;
+        processInitialized = false;
         return 0;
     }
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
@@ -296,10 +296,10 @@ internal partial class Module1 {
     internal static void DomainUnload(object source, EventArgs arguments) {
         if ((moduleLoaded != 0)) {
             if ((Interlocked.Exchange(ref unloadStarted, 1) == 0)) {
-                var isLastReference = (Interlocked.Decrement(ref el) == 0);
+                var isLastReference = (Interlocked.Decrement(ref appDomainCount) == 0);
                 _app_exit_callback();
                 if (isLastReference) {
-                    ko();
+                    UninitializeDefaultDomain();
                 }
             }
         }
@@ -308,10 +308,10 @@ internal partial class Module1 {
     [DebuggerStepThrough()]
     internal static unsafe void Cleanup(b.LanguageSupport* r, Exception innerException) {
         try {
-            var isLastReference = (Interlocked.Decrement(ref el) == 0);
+            var isLastReference = (Interlocked.Decrement(ref appDomainCount) == 0);
             RunAppExitCallback();
             if (isLastReference) {
-                ko();
+                UninitializeDefaultDomain();
             }
         }
         catch (Exception nestedException) {
@@ -333,11 +333,11 @@ internal partial class Module1 {
                 try {
                 }
                 finally {
-                    Interlocked.Increment(ref el);
+                    Interlocked.Increment(ref appDomainCount);
                     counted = true;
                 }
             }
-            kl(r);
+            InitializeModule(r);
         }
         catch (Exception exception) {
             if (counted) {
@@ -388,12 +388,12 @@ internal partial class Module1 {
     [DebuggerStepThrough()]
     internal static unsafe void SetLockObject(object value) {
         lockHandle = null;
-        lb(value);
+        AllocateLockHandle(value);
     }
     [DebuggerStepThrough()]
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool LockExists() {
-        if ((lc() != null)) {
+        if ((GetLockObject() != null)) {
             return true;
         }
         return false;
@@ -403,7 +403,7 @@ internal partial class Module1 {
         if ((LockExists() == false)) {
             var lockObject = new object();
             lockHandle = null;
-            lb(lockObject);
+            AllocateLockHandle(lockObject);
             lockCount = 0;
         }
         lockCount = (lockCount + 1);
@@ -412,23 +412,23 @@ internal partial class Module1 {
     internal static void RemoveLockReference() {
         lockCount = (lockCount - 1);
         if ((lockCount == 0)) {
-            ld();
+            FreeLockHandle();
         }
     }
     [DebuggerStepThrough()]
     internal static void EnterLock() {
-        Monitor.Enter(lc());
+        Monitor.Enter(GetLockObject());
     }
     [DebuggerStepThrough()]
     internal static void ExitLock() {
-        Monitor.Exit(lc());
+        Monitor.Exit(GetLockObject());
     }
     [DebuggerStepThrough()]
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool TryEnterLock() {
         var entered = false;
         if ((LockExists() != false)) {
-            Monitor.Enter(lc());
+            Monitor.Enter(GetLockObject());
             entered = true;
         }
         return entered;
@@ -438,7 +438,7 @@ internal partial class Module1 {
     internal static bool TryExitLock() {
         var exited = false;
         if ((LockExists() != false)) {
-            Monitor.Exit(lc());
+            Monitor.Exit(GetLockObject());
             exited = true;
         }
         return exited;
@@ -453,7 +453,7 @@ internal partial class Module1 {
     internal static void ReleaseLock() {
         lockCount = (lockCount - 1);
         if ((lockCount == 0)) {
-            ld();
+            FreeLockHandle();
         }
     }
     [DebuggerStepThrough()]
@@ -461,9 +461,9 @@ internal partial class Module1 {
         var result = 0;
         if (InitializeLock()) {
             var memory = Marshal.AllocHGlobal(128).ToPointer();
-            ey = (delegate*<void>*)_encode_pointer(memory);
-            ez = ey;
-            ex = 32;
+            __onexitbegin_m = (delegate*<void>*)_encode_pointer(memory);
+            __onexitend_m = __onexitbegin_m;
+            __exit_list_size = 32;
             result = 1;
         }
         return result;
@@ -593,9 +593,9 @@ internal partial class Module1 {
             return false;
         }
         if ((1073741823 < _Capacity)) {
-            nl();
+            ThrowVectorTooLong();
         }
-        var storage = nn((std.bn*)r, _Capacity);
+        var storage = AllocatorAllocate((std.bn*)r, _Capacity);
         *(int*)((nint)r + 4) = (int)storage;
         *(int*)((nint)r + 8) = (int)storage;
         *(int*)((nint)r + 12) = (int)((int)_Capacity * 4 + (nint)storage);
