@@ -43,27 +43,27 @@ internal partial class Module1 {
             nativeInitializedByModule = true;
         }
     }
-    internal static unsafe void InitializeModule(b.LanguageSupport* r) {
-        HandleSetText((e*)r, "The C++ module failed to load during vtable initialization.\n");
-        vtableState = b.Progress.State.Started;
-        vtableState = b.Progress.State.Completed;
-        HandleSetText((e*)r, "The C++ module failed to load during native initialization.\n");
-        initState = b.Progress.State.Started;
+    internal static unsafe void InitializeModule(CrtImplementationDetails.LanguageSupport* r) {
+        HandleSetText((StringRoot*)r, "The C++ module failed to load during vtable initialization.\n");
+        vtableState = CrtImplementationDetails.Progress.State.Started;
+        vtableState = CrtImplementationDetails.Progress.State.Completed;
+        HandleSetText((StringRoot*)r, "The C++ module failed to load during native initialization.\n");
+        initState = CrtImplementationDetails.Progress.State.Started;
         if (AppDomain.CurrentDomain.IsDefaultAppDomain()) {
             InitializeDefaultDomain(r);
         }
-        initState = b.Progress.State.Completed;
-        HandleSetText((e*)r, "The C++ module failed to load during process initialization.\n");
-        processState = b.Progress.State.Started;
+        initState = CrtImplementationDetails.Progress.State.Completed;
+        HandleSetText((StringRoot*)r, "The C++ module failed to load during process initialization.\n");
+        processState = CrtImplementationDetails.Progress.State.Started;
         if ((HasProcessInitializers() && !processInitialized)) {
             _initatexit_m();
             processInitialized = true;
         }
-        processState = b.Progress.State.Completed;
-        HandleSetText((e*)r, "The C++ module failed to load during appdomain initialization.\n");
-        domainState = b.Progress.State.Started;
+        processState = CrtImplementationDetails.Progress.State.Completed;
+        HandleSetText((StringRoot*)r, "The C++ module failed to load during appdomain initialization.\n");
+        domainState = CrtImplementationDetails.Progress.State.Started;
         _initatexit_app_domain();
-        domainState = b.Progress.State.Completed;
+        domainState = CrtImplementationDetails.Progress.State.Completed;
         initialized = true;
         initializationDone = true;
         RegisterUnloadEvents(r);
@@ -90,8 +90,8 @@ internal partial class Module1 {
     internal static void ThrowVectorTooLong() {
         throw new InvalidOperationException("vector<T> too long");
     }
-    internal static unsafe bg* AllocatorAllocate(std.bn* r, uint count) {
-        return (bg*)@new(count * 4);
+    internal static unsafe IntPtrRoot* AllocatorAllocate(std.allocator* r, uint count) {
+        return (IntPtrRoot*)@new(count * 4);
     }
     internal static unsafe void _app_exit_callback() {
         if ((__exit_list_size_app_domain != 0)) {

@@ -12,17 +12,17 @@ internal partial class Module1 {
     [FixedAddressValueType]
     internal static int unloadStarted;
     [FixedAddressValueType]
-    internal static b.Progress.State initState;
+    internal static CrtImplementationDetails.Progress.State initState;
     [FixedAddressValueType]
     internal static bool initialized;
     [FixedAddressValueType]
-    internal static b.Progress.State vtableState;
+    internal static CrtImplementationDetails.Progress.State vtableState;
     [FixedAddressValueType]
     internal static int moduleLoaded;
     [FixedAddressValueType]
-    internal static b.Progress.State domainState;
+    internal static CrtImplementationDetails.Progress.State domainState;
     [FixedAddressValueType]
-    internal static b.Progress.State processState;
+    internal static CrtImplementationDetails.Progress.State processState;
     [FixedAddressValueType]
     internal static uint __exit_list_size_app_domain;
     [FixedAddressValueType]
@@ -94,47 +94,47 @@ internal partial class Module1 {
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@XZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.x* StringConstruct(std.x* p0);
+    public static extern unsafe std.@string* StringConstruct(std.@string* p0);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@PBD@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.x* StringConstruct(std.x* p0, sbyte* p1);
+    public static extern unsafe std.@string* StringConstruct(std.@string* p0, sbyte* p1);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@ABV01@@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.x* StringConstruct(std.x* p0, std.x* p1);
+    public static extern unsafe std.@string* StringConstruct(std.@string* p0, std.@string* p1);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??1?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@XZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void StringDestruct(std.x* p0);
+    public static extern unsafe void StringDestruct(std.@string* p0);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"?c_str@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEPBDXZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe sbyte* StringCStr(std.x* p0);
+    public static extern unsafe sbyte* StringCStr(std.@string* p0);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@XZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.w* WideStringConstruct(std.w* p0);
+    public static extern unsafe std.wstring* WideStringConstruct(std.wstring* p0);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@PB_W@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.w* WideStringConstruct(std.w* p0, char* p1);
+    public static extern unsafe std.wstring* WideStringConstruct(std.wstring* p0, char* p1);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??1?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@XZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void WideStringDestruct(std.w* p0);
+    public static extern unsafe void WideStringDestruct(std.wstring* p0);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"?c_str@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBEPB_WXZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe char* WideStringCStr(std.w* p0);
+    public static extern unsafe char* WideStringCStr(std.wstring* p0);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??4?$_String_val@DV?$allocator@D@std@@@std@@QAEAAV01@ABV01@@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.bj* Assign(std.bj* p0, std.bj* p1);
+    public static extern unsafe std._String_val* Assign(std._String_val* p0, std._String_val* p1);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??4?$_String_val@_WV?$allocator@_W@std@@@std@@QAEAAV01@ABV01@@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.bl* Assign(std.bl* p0, std.bl* p1);
+    public static extern unsafe std._WString_val* Assign(std._WString_val* p0, std._WString_val* p1);
     [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"?what@exception@std@@UBEPBDXZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
@@ -268,13 +268,13 @@ internal partial class Module1 {
     internal static void ResetInitState() {
         initState = 0;
     }
-    internal static unsafe void InitializeDefaultDomain(b.LanguageSupport* r) {
-        HandleSetText((e*)r, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+    internal static unsafe void InitializeDefaultDomain(CrtImplementationDetails.LanguageSupport* r) {
+        HandleSetText((StringRoot*)r, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
         InitializeNative();
     }
     [DebuggerStepThrough()]
-    internal static unsafe void RegisterUnloadEvents(b.LanguageSupport* r) {
-        HandleSetText((e*)r, "The C++ module failed to load during registration for the unload events.\n");
+    internal static unsafe void RegisterUnloadEvents(CrtImplementationDetails.LanguageSupport* r) {
+        HandleSetText((StringRoot*)r, "The C++ module failed to load during registration for the unload events.\n");
         RegisterModuleUninitializer(new EventHandler(DomainUnload));
     }
     internal static void RunAppExitCallback() {
@@ -306,7 +306,7 @@ internal partial class Module1 {
     }
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [DebuggerStepThrough()]
-    internal static unsafe void Cleanup(b.LanguageSupport* r, Exception innerException) {
+    internal static unsafe void Cleanup(CrtImplementationDetails.LanguageSupport* r, Exception innerException) {
         try {
             var isLastReference = (Interlocked.Decrement(ref appDomainCount) == 0);
             RunAppExitCallback();
@@ -323,11 +323,11 @@ internal partial class Module1 {
     }
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [DebuggerStepThrough()]
-    internal static unsafe void Initialize(b.LanguageSupport* r) {
+    internal static unsafe void Initialize(CrtImplementationDetails.LanguageSupport* r) {
         var counted = false;
         RuntimeHelpers.PrepareConstrainedRegions();
         try {
-            HandleSetText((e*)r, "The C++ module failed to load.\n");
+            HandleSetText((StringRoot*)r, "The C++ module failed to load.\n");
             {
                 RuntimeHelpers.PrepareConstrainedRegions();
                 try {
@@ -343,39 +343,39 @@ internal partial class Module1 {
             if (counted) {
                 Cleanup(r, exception);
             }
-            ThrowModuleLoadException(HandleGetText((e*)r), exception);
+            ThrowModuleLoadException(HandleGetText((StringRoot*)r), exception);
         }
         catch {
             if (counted) {
                 Cleanup(r, null);
             }
-            ThrowModuleLoadException(HandleGetText((e*)r), (Exception)null);
+            ThrowModuleLoadException(HandleGetText((StringRoot*)r), (Exception)null);
         }
     }
-    internal static unsafe b.LanguageSupport* LanguageSupportConstruct(b.LanguageSupport* r) {
-        HandleAllocate((e*)r);
+    internal static unsafe CrtImplementationDetails.LanguageSupport* LanguageSupportConstruct(CrtImplementationDetails.LanguageSupport* r) {
+        HandleAllocate((StringRoot*)r);
         return r;
     }
-    internal static unsafe void LanguageSupportDestruct(b.LanguageSupport* r) {
-        HandleFree((e*)r);
+    internal static unsafe void LanguageSupportDestruct(CrtImplementationDetails.LanguageSupport* r) {
+        HandleFree((StringRoot*)r);
     }
     [DebuggerStepThrough()]
-    internal static unsafe e* HandleAllocate(e* r) {
+    internal static unsafe StringRoot* HandleAllocate(StringRoot* r) {
         *((int*)r) = (int)(IntPtr)GCHandle.Alloc(null);
         return r;
     }
     [DebuggerStepThrough()]
-    internal static unsafe void HandleFree(e* r) {
+    internal static unsafe void HandleFree(StringRoot* r) {
         ((GCHandle)new IntPtr(*((int*)r))).Free();
         *((int*)r) = 0;
     }
     [DebuggerStepThrough()]
-    internal static unsafe e* HandleSetText(e* r, string t) {
+    internal static unsafe StringRoot* HandleSetText(StringRoot* r, string t) {
         var handle = (GCHandle)new IntPtr(*((int*)r));
         handle.Target = t;
         return r;
     }
-    internal static unsafe string HandleGetText(e* r) {
+    internal static unsafe string HandleGetText(StringRoot* r) {
         return ((string)((GCHandle)new IntPtr(*((int*)r))).Target);
     }
     [DebuggerStepThrough()]
@@ -480,7 +480,7 @@ internal partial class Module1 {
     }
     [DebuggerStepThrough()]
     internal static ModuleHandle GetThisModuleHandle() {
-        return (typeof(b.ThisModule)).Module.ModuleHandle;
+        return (typeof(CrtImplementationDetails.ThisModule)).Module.ModuleHandle;
     }
     [DebuggerStepThrough()]
     internal static unsafe delegate*<void*> ResolveFunctionPointer(delegate*<void*> methodToken) {
@@ -496,29 +496,29 @@ internal partial class Module1 {
     internal static unsafe void delete(void* r, void* s) {
     }
     internal static unsafe sbyte* LogicErrorWhat(std.logic_error* r) {
-        return StringCStr((std.x*)((nint)r + 12));
+        return StringCStr((std.@string*)((nint)r + 12));
     }
     internal static unsafe sbyte* RuntimeErrorWhat(std.runtime_error* r) {
-        return StringCStr((std.x*)((nint)r + 12));
+        return StringCStr((std.@string*)((nint)r + 12));
     }
-    internal static unsafe void* VectorDeletingDestructor(std.v* r, uint s) {
+    internal static unsafe void* VectorDeletingDestructor(std.vector* r, uint s) {
         VectorTidy(r);
         if (((s & 1) != 0)) {
             delete((void*)r);
         }
         return (void*)r;
     }
-    internal static unsafe std.v* VectorConstruct(std.v* r) {
+    internal static unsafe std.vector* VectorConstruct(std.vector* r) {
         *(int*)((nint)r + 4) = 0;
         *(int*)((nint)r + 8) = 0;
         *(int*)((nint)r + 12) = 0;
         return r;
     }
-    internal static unsafe void VectorDestruct(std.v* r) {
+    internal static unsafe void VectorDestruct(std.vector* r) {
         VectorTidy(r);
     }
-    internal static unsafe std.ab* VectorBegin(std.v* r, std.ab* s) {
-        var first = (bg*)*(int*)((nint)r + 4);
+    internal static unsafe std._Vector_iterator* VectorBegin(std.vector* r, std._Vector_iterator* s) {
+        var first = (IntPtrRoot*)*(int*)((nint)r + 4);
         *((int*)s) = 0;
         if (!(((nuint)first <= (uint)*(int*)((nint)r + 8)))) {
             _invalid_parameter_noinfo();
@@ -527,8 +527,8 @@ internal partial class Module1 {
         *(int*)((nint)s + 4) = (int)first;
         return s;
     }
-    internal static unsafe std.ab* VectorEnd(std.v* r, std.ab* s) {
-        var last = (bg*)*(int*)((nint)r + 8);
+    internal static unsafe std._Vector_iterator* VectorEnd(std.vector* r, std._Vector_iterator* s) {
+        var last = (IntPtrRoot*)*(int*)((nint)r + 8);
         *((int*)s) = 0;
         if (!(((uint)*(int*)((nint)r + 4) <= (nuint)last))) {
             _invalid_parameter_noinfo();
@@ -538,31 +538,31 @@ internal partial class Module1 {
         return s;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IteratorNotEqual(std.bh* r, std.bh* _Right) {
+    internal static unsafe bool IteratorNotEqual(std._Vector_const_iterator* r, std._Vector_const_iterator* _Right) {
         var container = (uint)(*((int*)r));
         if ((container == 0 || ((int)container != (*((int*)_Right))))) {
             _invalid_parameter_noinfo();
         }
         return (*(int*)((nint)r + 4) != *(int*)((nint)_Right + 4));
     }
-    internal static unsafe bg* HandleConstruct(bg* r, nint t) {
+    internal static unsafe IntPtrRoot* HandleConstruct(IntPtrRoot* r, nint t) {
         *((int*)r) = (int)(IntPtr)GCHandle.Alloc((object)t);
         return r;
     }
     [SpecialName()]
-    internal static unsafe bg* HandleCopyConstruct(bg* s, bg* r) {
+    internal static unsafe IntPtrRoot* HandleCopyConstruct(IntPtrRoot* s, IntPtrRoot* r) {
         *((int*)s) = (int)(IntPtr)GCHandle.Alloc(((GCHandle)new IntPtr(*((int*)r))).Target);
         return s;
     }
     [DebuggerStepThrough()]
-    internal static unsafe void HandleDestruct(bg* r) {
+    internal static unsafe void HandleDestruct(IntPtrRoot* r) {
         ((GCHandle)new IntPtr(*((int*)r))).Free();
         *((int*)r) = 0;
     }
-    internal static unsafe nint HandleGetValue(bg* r) {
+    internal static unsafe nint HandleGetValue(IntPtrRoot* r) {
         return ((nint)((GCHandle)new IntPtr(*((int*)r))).Target);
     }
-    internal static unsafe uint VectorCapacity(std.v* r) {
+    internal static unsafe uint VectorCapacity(std.vector* r) {
         var first = (uint)(*(int*)((nint)r + 4));
         int capacity;
         if (first == 0) {
@@ -573,7 +573,7 @@ internal partial class Module1 {
         }
         return (uint)capacity;
     }
-    internal static unsafe uint VectorSize(std.v* r) {
+    internal static unsafe uint VectorSize(std.vector* r) {
         var first = (uint)(*(int*)((nint)r + 4));
         int size;
         if (first == 0) {
@@ -585,7 +585,7 @@ internal partial class Module1 {
         return (uint)size;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool VectorAllocate(std.v* r, uint _Capacity) {
+    internal static unsafe bool VectorAllocate(std.vector* r, uint _Capacity) {
         *(int*)((nint)r + 4) = 0;
         *(int*)((nint)r + 8) = 0;
         *(int*)((nint)r + 12) = 0;
@@ -595,23 +595,23 @@ internal partial class Module1 {
         if ((1073741823 < _Capacity)) {
             ThrowVectorTooLong();
         }
-        var storage = AllocatorAllocate((std.bn*)r, _Capacity);
+        var storage = AllocatorAllocate((std.allocator*)r, _Capacity);
         *(int*)((nint)r + 4) = (int)storage;
         *(int*)((nint)r + 8) = (int)storage;
         *(int*)((nint)r + 12) = (int)((int)_Capacity * 4 + (nint)storage);
         return true;
     }
-    internal static unsafe void VectorTidy(std.v* r) {
+    internal static unsafe void VectorTidy(std.vector* r) {
         var first = *(int*)((nint)r + 4);
         if ((first != 0)) {
-            var last = (bg*)*(int*)((nint)r + 8);
-            var current = (bg*)first;
+            var last = (IntPtrRoot*)*(int*)((nint)r + 8);
+            var current = (IntPtrRoot*)first;
             if ((((nint)current) != ((nint)last))) {
                 do {
                     {
                         ((GCHandle)new IntPtr(*((int*)current))).Free();
                         *((int*)current) = 0;
-                        current = (bg*)((nint)current + 4);
+                        current = (IntPtrRoot*)((nint)current + 4);
                     }
                 }
                 while ((((nint)current) != ((nint)last)));
@@ -622,25 +622,25 @@ internal partial class Module1 {
         *(int*)((nint)r + 8) = 0;
         *(int*)((nint)r + 12) = 0;
     }
-    internal static unsafe std.bt* AllocatorWrap(std.bt* r, std.bn* _Al) {
+    internal static unsafe std._Wrap_alloc* AllocatorWrap(std._Wrap_alloc* r, std.allocator* _Al) {
         return r;
     }
-    internal static unsafe std.bn* AllocatorConstruct(std.bn* r) {
+    internal static unsafe std.allocator* AllocatorConstruct(std.allocator* r) {
         return r;
     }
     [SpecialName()]
-    internal static unsafe std.bn* AllocatorConstruct(std.bn* r, std.bn* s) {
+    internal static unsafe std.allocator* AllocatorConstruct(std.allocator* r, std.allocator* s) {
         return r;
     }
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IteratorEqual(std.bh* r, std.bh* _Right) {
+    internal static unsafe bool IteratorEqual(std._Vector_const_iterator* r, std._Vector_const_iterator* _Right) {
         var container = (uint)(*((int*)r));
         if ((container == 0 || ((int)container != (*((int*)_Right))))) {
             _invalid_parameter_noinfo();
         }
         return (*(int*)((nint)r + 4) == *(int*)((nint)_Right + 4));
     }
-    internal static unsafe std.ab* IteratorConstruct(std.ab* r, bg* _Ptr, std._Container_base* _Pvector) {
+    internal static unsafe std._Vector_iterator* IteratorConstruct(std._Vector_iterator* r, IntPtrRoot* _Ptr, std._Container_base* _Pvector) {
         *((int*)r) = 0;
         if (((_Pvector == null) || ((uint)*(int*)((nint)_Pvector + 4) > (nuint)_Ptr) || !((nuint)_Ptr <= (uint)*(int*)((nint)_Pvector + 8)))) {
             _invalid_parameter_noinfo();
@@ -649,26 +649,26 @@ internal partial class Module1 {
         *(int*)((nint)r + 4) = (int)_Ptr;
         return r;
     }
-    internal static unsafe uint VectorMaxSize(std.v* r) {
+    internal static unsafe uint VectorMaxSize(std.vector* r) {
         return 1073741823;
     }
-    internal static unsafe void VectorDestroy(std.v* r, bg* _First, bg* _Last) {
+    internal static unsafe void VectorDestroy(std.vector* r, IntPtrRoot* _First, IntPtrRoot* _Last) {
         var current = _First;
         if ((((nint)current) != ((nint)_Last))) {
             do {
                 {
                     ((GCHandle)new IntPtr(*((int*)current))).Free();
                     *((int*)current) = 0;
-                    current = (bg*)((nint)current + 4);
+                    current = (IntPtrRoot*)((nint)current + 4);
                 }
             }
             while ((((nint)current) != ((nint)_Last)));
         }
     }
-    internal static unsafe void AllocatorDeallocate(std.bn* r, bg* _Ptr, uint count) {
+    internal static unsafe void AllocatorDeallocate(std.allocator* r, IntPtrRoot* _Ptr, uint count) {
         delete((void*)_Ptr);
     }
-    internal static unsafe std.bh* ConstIteratorConstruct(std.bh* r, bg* _Ptr, std._Container_base* _Pvector) {
+    internal static unsafe std._Vector_const_iterator* ConstIteratorConstruct(std._Vector_const_iterator* r, IntPtrRoot* _Ptr, std._Container_base* _Pvector) {
         *((int*)r) = 0;
         if (((_Pvector == null) || ((uint)*(int*)((nint)_Pvector + 4) > (nuint)_Ptr) || !((nuint)_Ptr <= (uint)*(int*)((nint)_Pvector + 8)))) {
             _invalid_parameter_noinfo();
@@ -677,83 +677,83 @@ internal partial class Module1 {
         *(int*)((nint)r + 4) = (int)_Ptr;
         return r;
     }
-    internal static unsafe int IteratorDifference(std.ab* r, std.bh* _Right) {
+    internal static unsafe int IteratorDifference(std._Vector_iterator* r, std._Vector_const_iterator* _Right) {
         var container = (uint)(*((int*)r));
         if ((container == 0 || ((int)container != (*((int*)_Right))))) {
             _invalid_parameter_noinfo();
         }
         return (*(int*)((nint)r + 4) - *(int*)((nint)_Right + 4) >> 2);
     }
-    internal static unsafe std.bv* PointerConstruct(std.bv* r) {
+    internal static unsafe std.pointer* PointerConstruct(std.pointer* r) {
         *((int*)r) = 0;
         return r;
     }
-    internal static unsafe uint AllocatorMaxSize(std.bn* r) {
+    internal static unsafe uint AllocatorMaxSize(std.allocator* r) {
         return 1073741823;
     }
-    internal static unsafe int ConstIteratorDifference(std.bh* r, std.bh* _Right) {
+    internal static unsafe int ConstIteratorDifference(std._Vector_const_iterator* r, std._Vector_const_iterator* _Right) {
         var container = (uint)(*((int*)r));
         if ((container == 0 || ((int)container != (*((int*)_Right))))) {
             _invalid_parameter_noinfo();
         }
         return (*(int*)((nint)r + 4) - *(int*)((nint)_Right + 4) >> 2);
     }
-    internal static unsafe void DestroyRange(bg* _First, bg* _Last, std.bn* _Al) {
+    internal static unsafe void DestroyRange(IntPtrRoot* _First, IntPtrRoot* _Last, std.allocator* _Al) {
         var current = _First;
         if ((((nint)current) != ((nint)_Last))) {
             do {
                 {
                     ((GCHandle)new IntPtr(*((int*)current))).Free();
                     *((int*)current) = 0;
-                    current = (bg*)((nint)current + 4);
+                    current = (IntPtrRoot*)((nint)current + 4);
                 }
             }
             while ((((nint)current) != ((nint)_Last)));
         }
     }
-    internal static unsafe void FillRange(bg* _First, bg* _Last, bg* _Val) {
+    internal static unsafe void FillRange(IntPtrRoot* _First, IntPtrRoot* _Last, IntPtrRoot* _Val) {
         Fill(_First, _Last, _Val);
     }
-    internal static unsafe bg* CheckedBase(bg** _It) {
+    internal static unsafe IntPtrRoot* CheckedBase(IntPtrRoot** _It) {
         return *_It;
     }
-    internal static unsafe std.random_access_iterator_tag* IteratorCategory(std.random_access_iterator_tag* r, bg** s, bg** t) {
+    internal static unsafe std.random_access_iterator_tag* IteratorCategory(std.random_access_iterator_tag* r, IntPtrRoot** s, IntPtrRoot** t) {
         return r;
     }
-    internal static unsafe std._Nonscalar_ptr_iterator_tag PointerCategory(bg** r, bg** s) {
+    internal static unsafe std._Nonscalar_ptr_iterator_tag PointerCategory(IntPtrRoot** r, IntPtrRoot** s) {
         return default(std._Nonscalar_ptr_iterator_tag);
     }
-    internal static unsafe void DestroyRange(bg* _First, bg* _Last, std.bn* _Al, std._Nonscalar_ptr_iterator_tag tag) {
+    internal static unsafe void DestroyRange(IntPtrRoot* _First, IntPtrRoot* _Last, std.allocator* _Al, std._Nonscalar_ptr_iterator_tag tag) {
         if (!((((nint)_First) == ((nint)_Last)))) {
             do {
                 {
                     ((GCHandle)new IntPtr(*((int*)_First))).Free();
                     *((int*)_First) = 0;
-                    _First = (bg*)((nint)_First + 4);
+                    _First = (IntPtrRoot*)((nint)_First + 4);
                 }
             }
             while ((((nint)_First) != ((nint)_Last)));
         }
     }
-    internal static unsafe void Fill(bg* _First, bg* _Last, bg* _Val) {
+    internal static unsafe void Fill(IntPtrRoot* _First, IntPtrRoot* _Last, IntPtrRoot* _Val) {
         if (!((((nint)_First) == ((nint)_Last)))) {
             do {
                 {
                     var value = (nint)((GCHandle)new IntPtr(*((int*)_Val))).Target;
                     var target = (GCHandle)new IntPtr(*((int*)_First));
                     target.Target = value;
-                    _First = (bg*)((nint)_First + 4);
+                    _First = (IntPtrRoot*)((nint)_First + 4);
                 }
             }
             while ((((nint)_First) != ((nint)_Last)));
         }
     }
-    internal static unsafe std._Undefined_move_tag MoveCategory(bg** r) {
+    internal static unsafe std._Undefined_move_tag MoveCategory(IntPtrRoot** r) {
         return default(std._Undefined_move_tag);
     }
-    internal static unsafe void AllocatorConstructElement(std.bn* r, bg* _Ptr, bg* _Val) {
+    internal static unsafe void AllocatorConstructElement(std.allocator* r, IntPtrRoot* _Ptr, IntPtrRoot* _Val) {
         var place = (void*)_Ptr;
-        var element = (bg*)_Ptr;
+        var element = (IntPtrRoot*)_Ptr;
         var constructed = false;
         try {
             if ((_Ptr != null)) {
@@ -767,37 +767,37 @@ internal partial class Module1 {
             }
         }
     }
-    internal static unsafe void AllocatorDestroyElement(std.bn* r, bg* _Ptr) {
+    internal static unsafe void AllocatorDestroyElement(std.allocator* r, IntPtrRoot* _Ptr) {
         ((GCHandle)new IntPtr(*((int*)_Ptr))).Free();
         *((int*)_Ptr) = 0;
     }
-    internal static unsafe bg* HandleAssign(bg* s, bg* r) {
+    internal static unsafe IntPtrRoot* HandleAssign(IntPtrRoot* s, IntPtrRoot* r) {
         var value = (nint)((GCHandle)new IntPtr(*((int*)r))).Target;
         var target = (GCHandle)new IntPtr(*((int*)s));
         target.Target = value;
         return s;
     }
-    internal static unsafe bg* CheckedBase(bg** _It, std._Unchanged_checked_iterator_base_type_tag tag) {
+    internal static unsafe IntPtrRoot* CheckedBase(IntPtrRoot** _It, std._Unchanged_checked_iterator_base_type_tag tag) {
         return *_It;
     }
-    internal static unsafe bg* CopyRange(bg* _First, bg* _Last, bg* _Dest, std.forward_iterator_tag iteratorTag, std._Nonscalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag) {
+    internal static unsafe IntPtrRoot* CopyRange(IntPtrRoot* _First, IntPtrRoot* _Last, IntPtrRoot* _Dest, std.forward_iterator_tag iteratorTag, std._Nonscalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag) {
         if (!((((nint)_First) == ((nint)_Last)))) {
             do {
                 {
                     var value = (nint)((GCHandle)new IntPtr(*((int*)_First))).Target;
                     var target = (GCHandle)new IntPtr(*((int*)_Dest));
                     target.Target = value;
-                    _Dest = (bg*)((nint)_Dest + 4);
-                    _First = (bg*)((nint)_First + 4);
+                    _Dest = (IntPtrRoot*)((nint)_Dest + 4);
+                    _First = (IntPtrRoot*)((nint)_First + 4);
                 }
             }
             while ((((nint)_First) != ((nint)_Last)));
         }
         return _Dest;
     }
-    internal static unsafe void ConstructElement(bg* _Ptr, bg* _Val) {
+    internal static unsafe void ConstructElement(IntPtrRoot* _Ptr, IntPtrRoot* _Val) {
         var place = (void*)_Ptr;
-        var element = (bg*)_Ptr;
+        var element = (IntPtrRoot*)_Ptr;
         var constructed = false;
         try {
             if ((_Ptr != null)) {
@@ -811,11 +811,11 @@ internal partial class Module1 {
             }
         }
     }
-    internal static unsafe void DestroyElement(bg* _Ptr) {
+    internal static unsafe void DestroyElement(IntPtrRoot* _Ptr) {
         ((GCHandle)new IntPtr(*((int*)_Ptr))).Free();
         *((int*)_Ptr) = 0;
     }
-    internal static unsafe void* HandleDeletingDestructor(bg* r, uint s) {
+    internal static unsafe void* HandleDeletingDestructor(IntPtrRoot* r, uint s) {
         ((GCHandle)new IntPtr(*((int*)r))).Free();
         *((int*)r) = 0;
         if (((s & 1) != 0)) {
@@ -823,12 +823,12 @@ internal partial class Module1 {
         }
         return (void*)r;
     }
-    internal static unsafe bg* CopyBackwardRange(bg* _First, bg* _Last, bg* _Dest, std.forward_iterator_tag iteratorTag, std._Nonscalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag) {
+    internal static unsafe IntPtrRoot* CopyBackwardRange(IntPtrRoot* _First, IntPtrRoot* _Last, IntPtrRoot* _Dest, std.forward_iterator_tag iteratorTag, std._Nonscalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag) {
         if (!((((nint)_First) == ((nint)_Last)))) {
             do {
                 {
-                    _Last = (bg*)((nint)_Last - 4);
-                    _Dest = (bg*)((nint)_Dest - 4);
+                    _Last = (IntPtrRoot*)((nint)_Last - 4);
+                    _Dest = (IntPtrRoot*)((nint)_Dest - 4);
                     var value = (nint)((GCHandle)new IntPtr(*((int*)_Last))).Target;
                     var target = (GCHandle)new IntPtr(*((int*)_Dest));
                     target.Target = value;
@@ -903,22 +903,22 @@ internal partial class Module1 {
         return ((DebugClient)((GCHandle)new IntPtr(*(int*)((nint)r + 8))).Target).ScriptHitBreakpoint(new IntPtr(Script), Line);
     }
     [DebuggerStepThrough()]
-    internal static unsafe bi* ClientRootConstruct(bi* r) {
+    internal static unsafe ClientRoot* ClientRootConstruct(ClientRoot* r) {
         *((int*)r) = (int)(IntPtr)GCHandle.Alloc(null);
         return r;
     }
     [DebuggerStepThrough()]
-    internal static unsafe void ClientRootDestruct(bi* r) {
+    internal static unsafe void ClientRootDestruct(ClientRoot* r) {
         ((GCHandle)new IntPtr(*((int*)r))).Free();
         *((int*)r) = 0;
     }
     [DebuggerStepThrough()]
-    internal static unsafe bi* ClientRootAssign(bi* r, DebugClient t) {
+    internal static unsafe ClientRoot* ClientRootAssign(ClientRoot* r, DebugClient t) {
         var handle = (GCHandle)new IntPtr(*((int*)r));
         handle.Target = t;
         return r;
     }
-    internal static unsafe DebugClient ClientRootGet(bi* r) {
+    internal static unsafe DebugClient ClientRootGet(ClientRoot* r) {
         return ((DebugClient)((GCHandle)new IntPtr(*((int*)r))).Target);
     }
 }

@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 
 // The C++ runtime's support types and the engine's debugger interface, as Module1 reaches them by pointer.
-namespace b {
+namespace CrtImplementationDetails {
     internal static class Progress {
         internal enum State {
             NotStarted,
@@ -9,7 +9,7 @@ namespace b {
             Completed
         }
     }
-    // Starts with its error-message handle, an e.
+    // Starts with its error-message handle, a StringRoot.
     [StructLayout(LayoutKind.Sequential, Size = 4)]
     internal struct LanguageSupport {
     }
@@ -17,15 +17,15 @@ namespace b {
     }
 }
 
-// Handle slots of 4 bytes: a string (e), a boxed nint (bg), a DebugClient (bi).
+// Handle slots of 4 bytes: a string (StringRoot), a boxed nint (IntPtrRoot), a DebugClient (ClientRoot).
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct e {
+internal struct StringRoot {
 }
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct bg {
+internal struct IntPtrRoot {
 }
 [StructLayout(LayoutKind.Sequential, Size = 4)]
-internal struct bi {
+internal struct ClientRoot {
 }
 [StructLayout(LayoutKind.Sequential, Size = 8)]
 internal struct _EXCEPTION_POINTERS {
@@ -61,5 +61,5 @@ internal unsafe struct CDebugClient {
     [FieldOffset(0)]
     internal void** Vtable;
     [FieldOffset(8)]
-    internal bi Client;
+    internal ClientRoot Client;
 }

@@ -3,16 +3,16 @@ using System.Runtime.InteropServices;
 // The C++ standard library's types that Module1 reaches by pointer, sized to the offsets it uses (x86 layout).
 namespace std {
     [StructLayout(LayoutKind.Sequential, Size = 28)]
-    internal struct x {
+    internal struct @string {
     }
     [StructLayout(LayoutKind.Sequential, Size = 28)]
-    internal struct w {
+    internal struct wstring {
     }
     [StructLayout(LayoutKind.Sequential, Size = 28)]
-    internal struct bj {
+    internal struct _String_val {
     }
     [StructLayout(LayoutKind.Sequential, Size = 28)]
-    internal struct bl {
+    internal struct _WString_val {
     }
     [StructLayout(LayoutKind.Sequential, Size = 12)]
     internal struct exception {
@@ -24,22 +24,22 @@ namespace std {
     internal struct runtime_error {
     }
     [StructLayout(LayoutKind.Sequential, Size = 16)]
-    internal struct v {
+    internal struct vector {
     }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct ab {
+    internal struct _Vector_iterator {
     }
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct bh {
+    internal struct _Vector_const_iterator {
     }
     [StructLayout(LayoutKind.Sequential, Size = 1)]
-    internal struct bn {
+    internal struct allocator {
     }
     [StructLayout(LayoutKind.Sequential, Size = 1)]
-    internal struct bt {
+    internal struct _Wrap_alloc {
     }
     [StructLayout(LayoutKind.Sequential, Size = 4)]
-    internal struct bv {
+    internal struct pointer {
     }
     [StructLayout(LayoutKind.Sequential, Size = 12)]
     internal struct _Container_base {
