@@ -36,11 +36,11 @@ internal partial class Module1 {
     [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = false, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"_encode_pointer")]
     [SuppressUnmanagedCodeSecurity]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    public static extern unsafe void* _encode_pointer(void* p0);
+    public static extern unsafe void* _encode_pointer(void* pointer);
     [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = false, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"_decode_pointer")]
     [SuppressUnmanagedCodeSecurity]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    public static extern unsafe void* _decode_pointer(void* p0);
+    public static extern unsafe void* _decode_pointer(void* pointer);
     [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = false, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"_encoded_null")]
     [SuppressUnmanagedCodeSecurity]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
@@ -51,22 +51,22 @@ internal partial class Module1 {
     [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"_amsg_exit")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void _amsg_exit(int p0);
+    public static extern void _amsg_exit(int errorNumber);
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void __security_init_cookie();
     [DllImport(@"KERNEL32.dll", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"Sleep")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void Sleep(uint p0);
+    public static extern void Sleep(uint milliseconds);
     [DllImport(@"msvcm80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"ThrowModuleLoadException")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void ThrowModuleLoadException(string p0, Exception p1);
+    public static extern void ThrowModuleLoadException(string errorMessage, Exception innerException);
     [DllImport(@"msvcm80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"ThrowModuleLoadException")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void ThrowModuleLoadException(string p0);
+    public static extern void ThrowModuleLoadException(string errorMessage);
     [DllImport(@"msvcm80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"RaiseModuleLoadError")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
@@ -74,11 +74,11 @@ internal partial class Module1 {
     [DllImport(@"msvcm80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"ThrowCleanupException")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void ThrowCleanupException(Exception p0, Exception p1);
+    public static extern void ThrowCleanupException(Exception innerException, Exception nestedException);
     [DllImport(@"msvcm80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"RegisterModuleUninitializer")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void RegisterModuleUninitializer(EventHandler p0);
+    public static extern void RegisterModuleUninitializer(EventHandler handler);
     [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"_cexit")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
@@ -90,55 +90,55 @@ internal partial class Module1 {
     [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"__FrameUnwindFilter")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
+    public static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* exceptionPointers);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@XZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.@string* StringConstruct(std.@string* p0);
+    public static extern unsafe std.@string* StringConstruct(std.@string* r);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@PBD@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.@string* StringConstruct(std.@string* p0, sbyte* p1);
+    public static extern unsafe std.@string* StringConstruct(std.@string* r, sbyte* text);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@ABV01@@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.@string* StringConstruct(std.@string* p0, std.@string* p1);
+    public static extern unsafe std.@string* StringConstruct(std.@string* r, std.@string* other);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??1?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@XZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void StringDestruct(std.@string* p0);
+    public static extern unsafe void StringDestruct(std.@string* r);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"?c_str@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEPBDXZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe sbyte* StringCStr(std.@string* p0);
+    public static extern unsafe sbyte* StringCStr(std.@string* r);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@XZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.wstring* WideStringConstruct(std.wstring* p0);
+    public static extern unsafe std.wstring* WideStringConstruct(std.wstring* r);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@PB_W@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.wstring* WideStringConstruct(std.wstring* p0, char* p1);
+    public static extern unsafe std.wstring* WideStringConstruct(std.wstring* r, char* text);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??1?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@XZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void WideStringDestruct(std.wstring* p0);
+    public static extern unsafe void WideStringDestruct(std.wstring* r);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"?c_str@?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QBEPB_WXZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe char* WideStringCStr(std.wstring* p0);
+    public static extern unsafe char* WideStringCStr(std.wstring* r);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??4?$_String_val@DV?$allocator@D@std@@@std@@QAEAAV01@ABV01@@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std._String_val* Assign(std._String_val* p0, std._String_val* p1);
+    public static extern unsafe std._String_val* Assign(std._String_val* r, std._String_val* other);
     [DllImport(@"MSVCP80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??4?$_String_val@_WV?$allocator@_W@std@@@std@@QAEAAV01@ABV01@@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std._WString_val* Assign(std._WString_val* p0, std._WString_val* p1);
+    public static extern unsafe std._WString_val* Assign(std._WString_val* r, std._WString_val* other);
     [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"?what@exception@std@@UBEPBDXZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe sbyte* ExceptionWhat(std.exception* p0);
+    public static extern unsafe sbyte* ExceptionWhat(std.exception* r);
     [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"_invalid_parameter_noinfo")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
@@ -146,35 +146,35 @@ internal partial class Module1 {
     [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??2@YAPAXI@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void* @new(uint p0);
+    public static extern unsafe void* @new(uint size);
     [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0exception@std@@QAE@ABV01@@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.exception* ExceptionConstruct(std.exception* p0, std.exception* p1);
+    public static extern unsafe std.exception* ExceptionConstruct(std.exception* r, std.exception* other);
     [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.StdCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"_CxxThrowException")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
+    public static extern unsafe void _CxxThrowException(void* exceptionObject, _s__ThrowInfo* throwInfo);
     [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0exception@std@@QAE@XZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.exception* ExceptionConstruct(std.exception* p0);
+    public static extern unsafe std.exception* ExceptionConstruct(std.exception* r);
     [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??1exception@std@@UAE@XZ")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void ExceptionDestruct(std.exception* p0);
+    public static extern unsafe void ExceptionDestruct(std.exception* r);
     [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.ThisCall, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??0exception@std@@QAE@ABQBD@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.exception* ExceptionConstruct(std.exception* p0, sbyte** p1);
+    public static extern unsafe std.exception* ExceptionConstruct(std.exception* r, sbyte** message);
     [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??_V@YAXPAX@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void DeleteArray(void* p0);
+    public static extern unsafe void DeleteArray(void* pointer);
     [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"??3@YAXPAX@Z")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void delete(void* p0);
+    public static extern unsafe void delete(void* pointer);
     [DllImport(@"MSVCR80.dll", CallingConvention = CallingConvention.Cdecl, ExactSpelling = false, SetLastError = true, PreserveSig = true, ThrowOnUnmappableChar = false, EntryPoint=@"__CxxUnregisterExceptionObject")]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
