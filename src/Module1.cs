@@ -236,12 +236,12 @@ internal partial class Module1 {
         return ((__native_dllmain_reason != 1) && (__native_dllmain_reason != 0));
     }
     internal static unsafe int KeepAliveCallback(void* cookie) {
-        GC.KeepAlive(2147483647);
+        GC.KeepAlive(int.MaxValue);
         return 0;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool NeedsInitialization() {
-        return ((HasNativeInitializers() && !nativeInitialized) || (HasProcessInitializers() && !processInitialized && (int)__native_startup_state == 0));
+        return ((HasNativeInitializers() && !nativeInitialized) || (HasProcessInitializers() && !processInitialized && __native_startup_state == 0));
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsInitializationDone() {
@@ -257,16 +257,16 @@ internal partial class Module1 {
         initialized = false;
     }
     internal static void ResetDomainState() {
-        domainState = 0;
+        domainState = CrtImplementationDetails.Progress.State.NotStarted;
     }
     internal static void ResetVtableState() {
-        vtableState = 0;
+        vtableState = CrtImplementationDetails.Progress.State.NotStarted;
     }
     internal static void ResetProcessState() {
-        processState = 0;
+        processState = CrtImplementationDetails.Progress.State.NotStarted;
     }
     internal static void ResetInitState() {
-        initState = 0;
+        initState = CrtImplementationDetails.Progress.State.NotStarted;
     }
     internal static unsafe void InitializeDefaultDomain(CrtImplementationDetails.LanguageSupport* r) {
         HandleSetText((StringRoot*)r, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
@@ -349,7 +349,7 @@ internal partial class Module1 {
             if (counted) {
                 Cleanup(r, null);
             }
-            ThrowModuleLoadException(HandleGetText((StringRoot*)r), (Exception)null);
+            ThrowModuleLoadException(HandleGetText((StringRoot*)r), null);
         }
     }
     internal static unsafe CrtImplementationDetails.LanguageSupport* LanguageSupportConstruct(CrtImplementationDetails.LanguageSupport* r) {
@@ -381,7 +381,7 @@ internal partial class Module1 {
     [DebuggerStepThrough()]
     internal static unsafe ValueType GetLockHandle() {
         if ((lockHandle != null)) {
-            return (ValueType)GCHandle.FromIntPtr(new IntPtr(lockHandle));
+            return GCHandle.FromIntPtr(new IntPtr(lockHandle));
         }
         return null;
     }
@@ -400,7 +400,7 @@ internal partial class Module1 {
     }
     [DebuggerStepThrough()]
     internal static unsafe void AddLockReference() {
-        if ((LockExists() == false)) {
+        if (!LockExists()) {
             var lockObject = new object();
             lockHandle = null;
             AllocateLockHandle(lockObject);
@@ -427,7 +427,7 @@ internal partial class Module1 {
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool TryEnterLock() {
         var entered = false;
-        if ((LockExists() != false)) {
+        if (LockExists()) {
             Monitor.Enter(GetLockObject());
             entered = true;
         }
@@ -437,7 +437,7 @@ internal partial class Module1 {
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool TryExitLock() {
         var exited = false;
-        if ((LockExists() != false)) {
+        if (LockExists()) {
             Monitor.Exit(GetLockObject());
             exited = true;
         }
@@ -504,9 +504,9 @@ internal partial class Module1 {
     internal static unsafe void* VectorDeletingDestructor(std.vector* r, uint s) {
         VectorTidy(r);
         if (((s & 1) != 0)) {
-            delete((void*)r);
+            delete(r);
         }
-        return (void*)r;
+        return r;
     }
     internal static unsafe std.vector* VectorConstruct(std.vector* r) {
         *(int*)((nint)r + 4) = 0;
@@ -606,7 +606,7 @@ internal partial class Module1 {
         if ((first != 0)) {
             var last = (IntPtrRoot*)*(int*)((nint)r + 8);
             var current = (IntPtrRoot*)first;
-            if ((((nint)current) != ((nint)last))) {
+            if ((current != last)) {
                 do {
                     {
                         ((GCHandle)new IntPtr(*((int*)current))).Free();
@@ -614,7 +614,7 @@ internal partial class Module1 {
                         current = (IntPtrRoot*)((nint)current + 4);
                     }
                 }
-                while ((((nint)current) != ((nint)last)));
+                while ((current != last));
             }
             delete((void*)*(int*)((nint)r + 4));
         }
@@ -654,7 +654,7 @@ internal partial class Module1 {
     }
     internal static unsafe void VectorDestroy(std.vector* r, IntPtrRoot* _First, IntPtrRoot* _Last) {
         var current = _First;
-        if ((((nint)current) != ((nint)_Last))) {
+        if ((current != _Last)) {
             do {
                 {
                     ((GCHandle)new IntPtr(*((int*)current))).Free();
@@ -662,11 +662,11 @@ internal partial class Module1 {
                     current = (IntPtrRoot*)((nint)current + 4);
                 }
             }
-            while ((((nint)current) != ((nint)_Last)));
+            while ((current != _Last));
         }
     }
     internal static unsafe void AllocatorDeallocate(std.allocator* r, IntPtrRoot* _Ptr, uint count) {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
     internal static unsafe std._Vector_const_iterator* ConstIteratorConstruct(std._Vector_const_iterator* r, IntPtrRoot* _Ptr, std._Container_base* _Pvector) {
         *((int*)r) = 0;
@@ -700,7 +700,7 @@ internal partial class Module1 {
     }
     internal static unsafe void DestroyRange(IntPtrRoot* _First, IntPtrRoot* _Last, std.allocator* _Al) {
         var current = _First;
-        if ((((nint)current) != ((nint)_Last))) {
+        if ((current != _Last)) {
             do {
                 {
                     ((GCHandle)new IntPtr(*((int*)current))).Free();
@@ -708,7 +708,7 @@ internal partial class Module1 {
                     current = (IntPtrRoot*)((nint)current + 4);
                 }
             }
-            while ((((nint)current) != ((nint)_Last)));
+            while ((current != _Last));
         }
     }
     internal static unsafe void FillRange(IntPtrRoot* _First, IntPtrRoot* _Last, IntPtrRoot* _Val) {
@@ -724,7 +724,7 @@ internal partial class Module1 {
         return default(std._Nonscalar_ptr_iterator_tag);
     }
     internal static unsafe void DestroyRange(IntPtrRoot* _First, IntPtrRoot* _Last, std.allocator* _Al, std._Nonscalar_ptr_iterator_tag tag) {
-        if (!((((nint)_First) == ((nint)_Last)))) {
+        if ((_First != _Last)) {
             do {
                 {
                     ((GCHandle)new IntPtr(*((int*)_First))).Free();
@@ -732,11 +732,11 @@ internal partial class Module1 {
                     _First = (IntPtrRoot*)((nint)_First + 4);
                 }
             }
-            while ((((nint)_First) != ((nint)_Last)));
+            while ((_First != _Last));
         }
     }
     internal static unsafe void Fill(IntPtrRoot* _First, IntPtrRoot* _Last, IntPtrRoot* _Val) {
-        if (!((((nint)_First) == ((nint)_Last)))) {
+        if ((_First != _Last)) {
             do {
                 {
                     var value = (nint)((GCHandle)new IntPtr(*((int*)_Val))).Target;
@@ -745,15 +745,13 @@ internal partial class Module1 {
                     _First = (IntPtrRoot*)((nint)_First + 4);
                 }
             }
-            while ((((nint)_First) != ((nint)_Last)));
+            while ((_First != _Last));
         }
     }
     internal static unsafe std._Undefined_move_tag MoveCategory(IntPtrRoot** r) {
         return default(std._Undefined_move_tag);
     }
     internal static unsafe void AllocatorConstructElement(std.allocator* r, IntPtrRoot* _Ptr, IntPtrRoot* _Val) {
-        var place = (void*)_Ptr;
-        var element = (IntPtrRoot*)_Ptr;
         var constructed = false;
         try {
             if ((_Ptr != null)) {
@@ -762,8 +760,8 @@ internal partial class Module1 {
             constructed = true;
         }
         finally {
-            if ((constructed == false)) {
-                delete((void*)element, place);
+            if (!constructed) {
+                delete(_Ptr, _Ptr);
             }
         }
     }
@@ -781,7 +779,7 @@ internal partial class Module1 {
         return *_It;
     }
     internal static unsafe IntPtrRoot* CopyRange(IntPtrRoot* _First, IntPtrRoot* _Last, IntPtrRoot* _Dest, std.forward_iterator_tag iteratorTag, std._Nonscalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag) {
-        if (!((((nint)_First) == ((nint)_Last)))) {
+        if ((_First != _Last)) {
             do {
                 {
                     var value = (nint)((GCHandle)new IntPtr(*((int*)_First))).Target;
@@ -791,13 +789,11 @@ internal partial class Module1 {
                     _First = (IntPtrRoot*)((nint)_First + 4);
                 }
             }
-            while ((((nint)_First) != ((nint)_Last)));
+            while ((_First != _Last));
         }
         return _Dest;
     }
     internal static unsafe void ConstructElement(IntPtrRoot* _Ptr, IntPtrRoot* _Val) {
-        var place = (void*)_Ptr;
-        var element = (IntPtrRoot*)_Ptr;
         var constructed = false;
         try {
             if ((_Ptr != null)) {
@@ -806,8 +802,8 @@ internal partial class Module1 {
             constructed = true;
         }
         finally {
-            if ((constructed == false)) {
-                delete((void*)element, place);
+            if (!constructed) {
+                delete(_Ptr, _Ptr);
             }
         }
     }
@@ -819,12 +815,12 @@ internal partial class Module1 {
         ((GCHandle)new IntPtr(*((int*)r))).Free();
         *((int*)r) = 0;
         if (((s & 1) != 0)) {
-            delete((void*)r);
+            delete(r);
         }
-        return (void*)r;
+        return r;
     }
     internal static unsafe IntPtrRoot* CopyBackwardRange(IntPtrRoot* _First, IntPtrRoot* _Last, IntPtrRoot* _Dest, std.forward_iterator_tag iteratorTag, std._Nonscalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag) {
-        if (!((((nint)_First) == ((nint)_Last)))) {
+        if ((_First != _Last)) {
             do {
                 {
                     _Last = (IntPtrRoot*)((nint)_Last - 4);
@@ -834,7 +830,7 @@ internal partial class Module1 {
                     target.Target = value;
                 }
             }
-            while ((((nint)_Last) != ((nint)_First)));
+            while ((_Last != _First));
         }
         return _Dest;
     }
