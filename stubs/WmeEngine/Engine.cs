@@ -47,45 +47,45 @@ internal static unsafe class Engine {
         return (sbyte*)r[1];
     }
 
-    private static bool Fire(string[] f) {
-        var c = Client;
-        var slots = c->Vtable;
-        switch (f[0]) {
+    private static bool Fire(string[] fields) {
+        var client = Client;
+        var slots = client->Vtable;
+        switch (fields[0]) {
             case "init":
             case "shutdown":
             case "tick":
-                return ((delegate*<IWmeDebugClient*, bool>)slots[Array.IndexOf(new[] { "init", "shutdown", "tick" }, f[0])])(c);
+                return ((delegate*<IWmeDebugClient*, bool>)slots[Array.IndexOf(new[] { "init", "shutdown", "tick" }, fields[0])])(client);
             case "log":
-                return ((delegate*<IWmeDebugClient*, uint, sbyte*, bool>)slots[3])(c, uint.Parse(f[1]), Text(Rest(f, 2)));
+                return ((delegate*<IWmeDebugClient*, uint, sbyte*, bool>)slots[3])(client, uint.Parse(fields[1]), Text(Rest(fields, 2)));
             case "script":
-                scripts[f[1]] = NewObject(scriptTable, f[2]);
-                return ((delegate*<IWmeDebugClient*, IWmeDebugScript*, bool>)slots[4])(c, Script(f[1]));
+                scripts[fields[1]] = NewObject(scriptTable, fields[2]);
+                return ((delegate*<IWmeDebugClient*, IWmeDebugScript*, bool>)slots[4])(client, Script(fields[1]));
             case "event":
             case "method":
-                scripts[f[1]] = NewObject(scriptTable, f[3]);
-                return ((delegate*<IWmeDebugClient*, IWmeDebugScript*, IWmeDebugScript*, sbyte*, bool>)slots[(f[0] == "event") ? 5 : 6])(c, Script(f[1]), Script(f[2]), Text(f[4]));
+                scripts[fields[1]] = NewObject(scriptTable, fields[3]);
+                return ((delegate*<IWmeDebugClient*, IWmeDebugScript*, IWmeDebugScript*, sbyte*, bool>)slots[(fields[0] == "event") ? 5 : 6])(client, Script(fields[1]), Script(fields[2]), Text(fields[4]));
             case "end":
-                return ((delegate*<IWmeDebugClient*, IWmeDebugScript*, bool>)slots[7])(c, Script(f[1]));
+                return ((delegate*<IWmeDebugClient*, IWmeDebugScript*, bool>)slots[7])(client, Script(fields[1]));
             case "line":
             case "break":
-                return ((delegate*<IWmeDebugClient*, IWmeDebugScript*, int, bool>)slots[(f[0] == "line") ? 8 : 13])(c, Script(f[1]), int.Parse(f[2]));
+                return ((delegate*<IWmeDebugClient*, IWmeDebugScript*, int, bool>)slots[(fields[0] == "line") ? 8 : 13])(client, Script(fields[1]), int.Parse(fields[2]));
             case "scope":
             case "endscope":
-                return ((delegate*<IWmeDebugClient*, IWmeDebugScript*, uint, bool>)slots[(f[0] == "scope") ? 9 : 10])(c, Script(f[1]), uint.Parse(f[2]));
+                return ((delegate*<IWmeDebugClient*, IWmeDebugScript*, uint, bool>)slots[(fields[0] == "scope") ? 9 : 10])(client, Script(fields[1]), uint.Parse(fields[2]));
             case "global":
-                return InitVariable(EWmeDebuggerVariableType.Global, null, 0, f[1], Rest(f, 2));
+                return InitVariable(EWmeDebuggerVariableType.Global, null, 0, fields[1], Rest(fields, 2));
             case "var":
-                return InitVariable(EWmeDebuggerVariableType.Script, f[1], 0, f[2], Rest(f, 3));
+                return InitVariable(EWmeDebuggerVariableType.Script, fields[1], 0, fields[2], Rest(fields, 3));
             case "local":
-                return InitVariable(EWmeDebuggerVariableType.Scope, f[1], uint.Parse(f[2]), f[3], Rest(f, 4));
+                return InitVariable(EWmeDebuggerVariableType.Scope, fields[1], uint.Parse(fields[2]), fields[3], Rest(fields, 4));
             case "set":
-                if (!variables.TryGetValue(f[1], out var variable)) {
-                    variables[f[1]] = variable = NewObject(propTable, "");
+                if (!variables.TryGetValue(fields[1], out var variable)) {
+                    variables[fields[1]] = variable = NewObject(propTable, "");
                 }
-                ((void**)variable)[1] = Text(Rest(f, 2));
-                return ((delegate*<IWmeDebugClient*, IWmeDebugProp*, IWmeDebugProp*, bool>)slots[12])(c, (IWmeDebugProp*)variable, (IWmeDebugProp*)NewObject(propTable, Rest(f, 2)));
+                ((void**)variable)[1] = Text(Rest(fields, 2));
+                return ((delegate*<IWmeDebugClient*, IWmeDebugProp*, IWmeDebugProp*, bool>)slots[12])(client, (IWmeDebugProp*)variable, (IWmeDebugProp*)NewObject(propTable, Rest(fields, 2)));
         }
-        throw new FormatException("unknown event: " + f[0]);
+        throw new FormatException("unknown event: " + fields[0]);
     }
     // OnVariableInit with a new value object known by the variable's name.
     internal static bool InitVariable(EWmeDebuggerVariableType type, string script, uint scope, string name, string value) {
@@ -112,8 +112,8 @@ internal static unsafe class Engine {
         }
         return table;
     }
-    private static string Rest(string[] f, int start) {
-        return string.Join(" ", f, start, f.Length - start);
+    private static string Rest(string[] fields, int start) {
+        return string.Join(" ", fields, start, fields.Length - start);
     }
     private static sbyte* Text(string text) {
         return (sbyte*)Marshal.StringToHGlobalAnsi(text).ToPointer();
