@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-// Each job through the engine stand-in: Initialize, the client's table and the events of a game.
+// The debugger through the engine stand-in: Initialize, the client's table and the events of a game.
 public unsafe class DebuggerTests {
     private static string Run(string events) {
         var output = new StringWriter();
