@@ -49,18 +49,10 @@ namespace FennoRia.WME.Debugger {
             return true;
         }
         internal bool ScriptEventThreadInit(WmeScript script, IntPtr parent, string name) {
-            if (!scripts.ContainsKey(parent)) {
-                return false;
-            }
-            scripts[script.NativeID] = new Script { Source = script, Thread = name };
-            Console.WriteLine("thread started: " + script.Filename + " " + name);
-            return true;
+            return ThreadInit(script, parent, name, "thread started: ");
         }
         internal bool ScriptMethodThreadInit(WmeScript script, IntPtr parent, string name) {
-            return WithScript(parent, _ => {
-                scripts[script.NativeID] = new Script { Source = script, Thread = name };
-                Console.WriteLine("method thread started: " + script.Filename + " " + name);
-            });
+            return ThreadInit(script, parent, name, "method thread started: ");
         }
         internal bool ScriptShutdown(IntPtr id) {
             return WithScript(id, script => {
@@ -114,6 +106,13 @@ namespace FennoRia.WME.Debugger {
                 foreach (var variable in globals.Concat(script.Variables).Concat(scope ?? new List<WmeValue>())) {
                     Console.WriteLine("  " + variable.Name + " = " + variable.Value);
                 }
+            });
+        }
+        // A thread of a known parent script starts: it runs as a script of its own, under the thread's name.
+        private bool ThreadInit(WmeScript script, IntPtr parent, string name, string message) {
+            return WithScript(parent, _ => {
+                scripts[script.NativeID] = new Script { Source = script, Thread = name };
+                Console.WriteLine(message + script.Filename + " " + name);
             });
         }
         // Does what a call asks of a known script; false for a script that is not known.
